@@ -1,0 +1,7 @@
+/// <summary>
+/// Empty placeholder class with no members.
+/// </summary>
+public class CsvService
+{
+    
+}

@@ -1,0 +1,7 @@
+using Entitas;
+
+/// <summary>
+/// TroopDie sets this together with Dying, before zeroing health.
+/// </summary>
+public class DestroyedComponent : IComponent {
+}

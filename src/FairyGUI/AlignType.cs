@@ -1,0 +1,12 @@
+namespace FairyGUI
+{
+	/// <summary>
+	/// Horizontal alignment only; Left is 0, the default.
+	/// </summary>
+	public enum AlignType
+	{
+		Left,
+		Center,
+		Right
+	}
+}

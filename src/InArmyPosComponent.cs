@@ -1,0 +1,7 @@
+using Entitas;
+using UnityEngine;
+
+public class InArmyPosComponent : IComponent {
+    public int index;
+    public Vector3 pos;
+}

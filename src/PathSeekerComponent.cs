@@ -1,0 +1,6 @@
+using Bomb.Scripts.controllers;
+using Entitas;
+
+public class PathSeekerComponent : IComponent {
+    public IPathSeekerController instance;
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class UmengAndroidLifeCycleCallBack : MonoBehaviour {
+
+	void Awake() {
+        // Survives scene loads, so pause and resume keep being reported after scene changes.
+        DontDestroyOnLoad(transform.gameObject);
+    }
+	void OnApplicationPause(bool isPause) {
+        if (isPause) {
+            Umeng.Analytics.onPause();
+        } else {
+            Umeng.Analytics.onResume();
+        }
+    }
+
+    void OnApplicationQuit() {
+        Umeng.Analytics.onKillProcess();
+    }
+}
