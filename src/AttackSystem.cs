@@ -74,7 +74,7 @@ public class AttackSystem : IExecuteSystem
                     ? attackerEntity.attackCaster.AttackDuration
                     : spell.spellDuration;
 
-                if (attackPhrase == AttackingComponent.AttackPhraseDefines.None)
+                if (attackPhrase == AttackingComponent.AttackPhraseDefines.Begin)
                 {
                     // Casting restarts the clock at now; the later phases keep that begin time, so
                     // durations are measured from cast start.

@@ -17,5 +17,6 @@ public class AttackingComponent : IComponent {
         Casting,
         DealingAttack,
         PostAttacking,
+        ENDING,
     }
 }

@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using Bomb.Scripts.configs;
 using Bomb.Scripts.controllers;
-using cfg;
 using DefaultNamespace.configs;
 using DesperateDevs.Utils;
 using UnityEngine;
-using UnityEngine.Serialization;
 using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
 
@@ -118,7 +116,7 @@ public static class DotsUtils {
             level = mGameEntity.heroMatch.value.troopLvs[troopConfig.troopIndex];
             star = mGameEntity.heroMatch.value.troopStars[troopConfig.troopIndex];
             if (mGameEntity.isPlayerManaged) {
-                PlayerModel.getInstance().AddTaskNum(4);
+                PlayerModel.getInstance().AddTaskNum(4, 1, true);
             }
         }
 
@@ -199,7 +197,7 @@ public static class DotsUtils {
         
 
         if (master.isPlayerManaged) {
-            PlayerModel.getInstance().AddTaskNum(4);
+            PlayerModel.getInstance().AddTaskNum(4, 1, true);
         }
     }
 

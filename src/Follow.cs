@@ -1,4 +1,3 @@
-using Entitas.Unity;
 using UnityEngine;
 
 public class Follow : MonoBehaviour

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
 using Entitas;
-using SharedDefs;
 using UnityEngine;
 using Random = System.Random;
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using cfg;
 using DefaultNamespace.configs;
 using Entitas;
 using Entitas.CodeGeneration.Attributes;

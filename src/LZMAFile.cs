@@ -1,6 +1,6 @@
 using System.IO;
 
-using SevenZip.Compression;
+using LZMA = SevenZip.Compression.LZMA;
 
 /// <summary>
 /// 简单使用方法 压缩

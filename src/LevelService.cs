@@ -2,6 +2,7 @@ using DesperateDevs.Utils;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using wackyWonders.Generation;
 using Random = System.Random;
 
 public class LevelService

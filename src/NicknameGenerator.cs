@@ -47,13 +47,9 @@ public class NicknameGenerator
     public void Parse()
     {
         names = nameConfigs.Split('\t').ToList();
-        // The comparer returns -1, 0 or 1 at random (Range's upper bound is exclusive), which
-        // gives a rough shuffle rather than a uniform one; List.Sort may also throw if it detects
-        // the inconsistent comparer, and the order changes with Unity's random state.
-        names.Sort((string s, string s1) =>
-        {
-            return UnityEngine.Random.Range(-1,2);
-        });
+        // Shuffled by one random key per name, so the order stays consistent while sorting; it
+        // changes with Unity's random state.
+        names = names.OrderBy(s => UnityEngine.Random.Range(0, int.MaxValue)).ToList();
     }
 
     /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using strange.extensions.mediation.impl;
 using strange.extensions.signal.impl;
 using UnityEngine;
 
@@ -577,4 +576,5 @@ public class PlayerModel
     public const int STRENGTH_ID  = 1003; // 体力 1003
     public const int DAU_ID  = 1004; // 活跃度id 1004
     public const int SUIPIAN_ID  = 1011; // 魔法碎片id 1011
+    public const int FactionPlayer = 0; // the player is match slot 0, spawned with faction 0
 }

@@ -3,7 +3,6 @@ using System.Linq;
 using Bomb.Scripts.configs;
 using DG.Tweening;
 using Entitas;
-using Misc.ThreadSafe;
 using PathologicalGames;
 using UnityEngine;
 using utils;
@@ -401,7 +400,7 @@ public class SkillCastSystem : ReactiveSystem<GameEntity>
         {
             _toHero = DotsUtils.FindNearest(
                 _game.GetGroup(GameMatcher.AllOf(GameMatcher.Hero)
-                    .NoneOf(GameMatcher.Dying)).GetEntities(), _caster);
+                    .NoneOf(GameMatcher.Dying)).GetEntities(), _caster, float.MaxValue);
             if (_toHero != null) _toHeroId = _toHero.id.value;
         }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Threading;
 using Bomb.Scripts.gui;
-using configs;
 using DG.Tweening;
 using PathologicalGames;
 using UnityEngine;

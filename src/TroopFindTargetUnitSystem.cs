@@ -1,6 +1,5 @@
 using UnityEngine;
 using Entitas;
-using Com.TheFallenGames.OSA;
 using Bomb.Scripts.configs;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,4 @@
 using Bomb.Scripts.configs;
-using configs;
 using Entitas;
 using UnityEngine;
 using utils;

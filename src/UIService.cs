@@ -6,7 +6,6 @@ using DarkTonic.MasterAudio;
 using FairyGUI;
 
 using UnityEngine;
-using UnityEngine.Serialization;
 
 /**
  * 基于FariyGUI的UI管理。

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Bomb.Scripts.models;
 using UnityEngine;
-using Position = DefaultNamespace.Position;
 
 namespace utils
 {

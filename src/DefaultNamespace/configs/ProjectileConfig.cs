@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Serialization;
 using Bomb.Scripts.configs;
 
 namespace DefaultNamespace.configs

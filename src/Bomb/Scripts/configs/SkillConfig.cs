@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using DefaultNamespace.configs;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 namespace Bomb.Scripts.configs
 {

@@ -1,5 +1,4 @@
 using FairyGUI;
-using usercore;
 
 namespace Bomb.Scripts.gui
 {

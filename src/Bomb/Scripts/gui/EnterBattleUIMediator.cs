@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using FairyGUI;
 using strange.extensions.signal.impl;
 using UnityEngine;
-using usercore;
 
 namespace Bomb.Scripts.gui
 {

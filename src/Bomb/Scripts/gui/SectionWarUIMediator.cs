@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using FairyGUI;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 
 namespace Bomb.Scripts.gui {

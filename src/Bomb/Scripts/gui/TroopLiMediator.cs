@@ -157,7 +157,7 @@ namespace Bomb.Scripts.gui {
                 NTCsvLevel curLevel = ConfigService.getInstance().GetLevel(curLv);
                 if (curLevel.breachTime > 0)
                 {
-                    DateTime cdEndTime = PlayerModel.CalcUpgradeCdEndTime(curLevel.breachTime / 1000f);
+                    string cdEndTime = PlayerModel.CalcUpgradeCdEndTime(curLevel.breachTime / 1000f);
                     PlayerModel.getInstance().SetCdBreakthroughTimeTroop(troopIndex, cdEndTime);
                 }
                 RefreshData();
