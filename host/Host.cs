@@ -1,9 +1,7 @@
 using System;
-using System.Collections;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
-using System.Reflection;
 using System.Threading;
 using Bomb.Scripts.controllers;
 using Bomb.Scripts.ngui;
@@ -37,6 +35,7 @@ public static class Host
         while (!_quit && (line = Console.ReadLine()) != null)
         {
             Execute(line, Console.Out);
+            Console.Out.WriteLine();
         }
         if (!_quit)
         {
@@ -52,13 +51,6 @@ public static class Host
     /// </summary>
     public static void Boot(string dataDir)
     {
-        // A previous boot in this process (tests): let its battle work finish, then start afresh.
-        var drained = new ManualResetEventSlim();
-        utils.Loom.InvokeAsync(drained.Set);
-        drained.Wait(10000);
-        PlayerLoop.Reset();
-        ResetStatics();
-        _paused = _quit = false;
         Directory.CreateDirectory(dataDir);
         Application.persistentDataPath = dataDir;
         BuildScene();
@@ -93,33 +85,6 @@ public static class Host
         GameObject part = UnityEngine.Object.Instantiate(prefab);
         part.name = prefab.name;
         return part.GetComponentInChildren<T>();
-    }
-
-    /// <summary>
-    /// Unity starts each run in a fresh process. A second boot in the same process (tests) drops the
-    /// game's singletons and empties its static lists, so the game starts afresh.
-    /// </summary>
-    private static void ResetStatics()
-    {
-        foreach (Type type in typeof(GameController).Assembly.GetTypes())
-        {
-            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-            {
-                if (field.IsLiteral || field.IsInitOnly || type.ContainsGenericParameters)
-                {
-                    continue;
-                }
-                object value = field.GetValue(null);
-                if (field.FieldType == type)
-                {
-                    field.SetValue(null, null);
-                }
-                else if (value is ICollection && !(value is Array))
-                {
-                    field.SetValue(null, Activator.CreateInstance(value.GetType()));
-                }
-            }
-        }
     }
 
     /// <summary>

@@ -157,14 +157,13 @@ public class UIService
 
   public void ShowOfflineGold()
   {
+    needShowOfflineGold = true;
     // Outside the lobby the request is only stored, and ShowMain shows it later.
     if (IsInMain)
     {
       ShowOfflineGoldIfNeed();
       return;
     }
-
-    needShowOfflineGold = true;
   }
 
 

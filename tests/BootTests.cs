@@ -1,41 +1,20 @@
-using System.IO;
-using FairyGUI;
 using Xunit;
-
-// Every test boots the one game of this process (its statics, the player loop): one at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 public class BootTests
 {
-    // J0/J1: boot as the host does, wait for the loading, and find the lobby of a new save.
+    // J0/J1: start the game on a new save, wait for the loading, and see the lobby with the new save's counts.
     [Fact]
     public void BootShowsLobbyWithNewSaveCounts()
     {
-        string dataDir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-        try
+        using (var game = new GameSession())
         {
-            Host.Boot(dataDir);
-            var output = new StringWriter();
-            Assert.True(Host.Execute("wait 3", output));
-            Assert.True(Host.Execute("ui", output));
-            string dump = output.ToString();
-            Assert.Contains("MainUI", dump);
-
-            ConfigService config = ConfigService.getInstance();
-            AssertCount("n5", config.GetCoef("Role_Strength").param1, dump);
-            AssertCount("n7", config.GetCoef("Role_Glod").param1, dump);
-            AssertCount("n8", config.GetCoef("Role_Diamond").param1, dump);
+            string[] screen = game.Play("wait 3", "ui", "quit");
+            Assert.Equal("waited 3s", screen[0]);
+            Assert.EndsWith("tf \"30\"", GameSession.At(screen[1], "MainUI/topBar/n5/tf"));
+            Assert.EndsWith("tf \"1.0K\"", GameSession.At(screen[1], "MainUI/topBar/n7/tf"));
+            Assert.EndsWith("tf \"100\"", GameSession.At(screen[1], "MainUI/topBar/n8/tf"));
+            Assert.Contains("btn2 \"战斗\" [selected]", GameSession.At(screen[1], "MainUI/bottomMenu/btn2"));
+            Assert.Equal("bye", screen[2].Trim());
         }
-        finally
-        {
-            Directory.Delete(dataDir, true);
-        }
-    }
-
-    private static void AssertCount(string counter, int expected, string dump)
-    {
-        string text = UITree.Find("MainUI/topBar/" + counter + "/tf").text;
-        Assert.Equal(BigNumberFormat.format(expected), text);
-        Assert.Contains(text, dump);
     }
 }

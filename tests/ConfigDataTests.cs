@@ -13,6 +13,7 @@ using Xunit;
 /// The shipped game data (Resources/csv2.jsonbin, packed from data/csv2.json) and config assets,
 /// read through the game's own ConfigService the way GameController loads them.
 /// </summary>
+[Collection("game")]
 public class ConfigDataTests
 {
     static readonly string[] CoefIds =

@@ -4,6 +4,7 @@ using UnityEngine;
 using Xunit;
 
 // The battle's ECS rules, through the game's Contexts, generated entity code, indices and systems.
+[Collection("game")]
 public class EcsTests
 {
     class Recorder : IPositionListener, IMovingListener, IHealthListener, IViewController

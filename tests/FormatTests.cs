@@ -4,6 +4,7 @@ using System.Text;
 using Xunit;
 
 // The game's file formats, read and written through its own code.
+[Collection("game")]
 public class FormatTests
 {
     [Fact]

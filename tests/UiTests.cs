@@ -4,6 +4,7 @@ using FairyGUI;
 using UnityEngine;
 using Xunit;
 
+[Collection("game")]
 public class UiTests
 {
     static void Boot()
