@@ -156,6 +156,8 @@ public static class Host
                 {
                     Describe(root.transform, 0, scene);
                 }
+                scene.WriteLine("music: " + (DarkTonic.MasterAudio.MasterAudio.PlayingPlaylist ?? "none"));
+                scene.WriteLine("sounds: " + string.Join(", ", DarkTonic.MasterAudio.MasterAudio.LastSounds));
                 return scene.ToString().TrimEnd();
             case "quit/1":
                 PlayerLoop.Broadcast("OnApplicationQuit");

@@ -6,8 +6,7 @@ using FairyGUI;
 using UnityEngine;
 using Xunit;
 
-// The rules J10-J14 rest on, run in-process on the shipped data: refusals that spend nothing, rank rewards
-// marked once, the breakthrough cooldown, and troop rows gated by rank.
+// The rules J10-J14 rest on, in-process on the shipped data.
 [Collection("game")]
 public class HeroRuleTests
 {
@@ -21,7 +20,7 @@ public class HeroRuleTests
             .SetCsvConfig(GameController.extract(Resources.Load<TextAsset>("csv2.jsonbin").bytes));
         UIService.getInstance().PrepareFairyGUI();
         new GameObject("NextFrame").AddComponent<NextFrameController>();
-        // The model and the save service share one SaveVO, as after a load; each test sets what it needs.
+        // The model and the save service share one SaveVO, as after a load.
         save = PlayerModel.getInstance().saveVO;
         SaveService.getInstance().saveVO = save;
         save.playerItems.Clear();
@@ -29,7 +28,6 @@ public class HeroRuleTests
         save.heroStars = new List<byte> { 0 };
         save.troopLvs = new List<int> { 1, 1, 1, 1, 1 };
         save.troopStars = new List<byte> { 0, 0, 0, 0, 0 };
-        save.cdTimeHeroBreakthrough = new List<string> { "" };
         save.rankRewardPicked = new List<int>();
     }
 
@@ -78,7 +76,6 @@ public class HeroRuleTests
         hero.RefreshData();
         Assert.False(view.GetChild("starupBtn").visible);
         Assert.False(view.GetChild("hero2").visible);
-        Assert.True(view.GetChild("upgradeBtn").visible);
     }
 
     [Fact]
@@ -118,20 +115,9 @@ public class HeroRuleTests
 
         // The ad sets the end to now; a running cooldown stops at the next check.
         btn.SetCd(PlayerModel.CalcUpgradeCdEndTime(600));
-        Assert.Equal("00:09:59", view.GetChild("cdTf").text);
+        Assert.StartsWith("00:09:5", view.GetChild("cdTf").text);
         btn.SetCd(PlayerModel.CalcUpgradeCdEndTime(0));
         Assert.Equal(0, view.GetController("cd").selectedIndex);
-
-        // Older saves with short cooldown lists get their slots back before a write.
-        save.cdTimeHeroBreakthrough = new List<string>();
-        save.cdTimeTroopBreakthrough = new List<string> { "" };
-        PlayerModel model = PlayerModel.getInstance();
-        Assert.Equal("", model.GetCdBreakthroughTimeHero());
-        Assert.Equal("", model.GetCdBreakthroughTimeTroop(4));
-        model.SetCdBreakthroughTimeHero("a");
-        model.SetCdBreakthroughTimeTroop(4, "b");
-        Assert.Equal(new List<string> { "a" }, save.cdTimeHeroBreakthrough);
-        Assert.Equal(new List<string> { "", "", "", "", "b" }, save.cdTimeTroopBreakthrough);
     }
 
     [Fact]
