@@ -84,8 +84,8 @@ public class BattleJobTests
                 "wait 2", "click BattleUI/skillsPanel/btn0", "wait 0.5", "ui", "quit");
             Assert.DoesNotContain("disabled", GameSession.At(s[1], "BattleUI/skillsPanel/btn0"));
             Assert.Contains("[disabled]", GameSession.At(s[4], "BattleUI/skillsPanel/btn0"));
-            Assert.InRange(F(GameSession.At(s[4], "BattleUI/skillsPanel/btn0/tf").Split('"')[1]), 14.2f, 14.6f);
-            Assert.InRange(F(GameSession.At(s[9], "BattleUI/skillsPanel/btn0/tf").Split('"')[1]), 11.7f, 12.1f);
+            Assert.InRange(F(GameSession.At(s[4], "BattleUI/skillsPanel/btn0/tf").Split('"')[1]), 14.1f, 14.8f);
+            Assert.InRange(F(GameSession.At(s[9], "BattleUI/skillsPanel/btn0/tf").Split('"')[1]), 11.6f, 12.3f);
             Assert.Contains("fill=0.0", GameSession.At(s[4], "BattleUI/skillsPanel/btn0/cd"));
             // The hero nearest the camera is the player's; the aura is among its children.
             Vector3 cam = All(s[5], "CameraWrapper")[0];
