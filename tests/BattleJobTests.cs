@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
-using System.Text;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -15,12 +13,13 @@ public class BattleJobTests
 {
     static string[] Battle(GameSession game, int rankId, params string[] commands)
     {
-        var vo = new SaveVO { rankId = rankId, exp = 10 };
-        vo.playerItems.Add(new SaveVO.ItemRawData { itemId = 1002, num = 1000 });
-        vo.playerItems.Add(new SaveVO.ItemRawData { itemId = 1003, num = 30 });
-        vo.dailySign.pickedDate = PlayerModel.CalcToday();
-        Directory.CreateDirectory(game.DataDir);
-        LZMAFile.compress(new MemoryStream(Encoding.UTF8.GetBytes(JsonUtility.ToJson(vo))), Path.Combine(game.DataDir, "save.asd"));
+        game.WriteSave(vo =>
+        {
+            vo.rankId = rankId;
+            vo.exp = 10;
+            vo.playerItems.Add(new SaveVO.ItemRawData { itemId = 1002, num = 1000 });
+            vo.playerItems.Add(new SaveVO.ItemRawData { itemId = 1003, num = 30 });
+        });
         string[] start = { "wait 3", "click MainUI/sections/war/war/startBtn", "wait 11" };
         return game.Play(start.Concat(commands).ToArray()).Skip(start.Length).ToArray();
     }
@@ -108,11 +107,7 @@ public class BattleJobTests
             int place = int.Parse(Regex.Match(GameSession.At(s[3], "BattleResult/title"), "第(\\d+)名").Groups[1].Value);
             string earn = GameSession.At(s[3], "BattleResult/earnTf").Split('"')[1];
             GameSession.At(s[7], "MainUI/topBar");
-            SaveVO vo;
-            using (var reader = new StreamReader(LZMAFile.extract(Path.Combine(game.DataDir, "save.asd"))))
-            {
-                vo = JsonUtility.FromJson<SaveVO>(reader.ReadToEnd());
-            }
+            SaveVO vo = game.ReadSave();
             int gold = vo.playerItems.Find(i => i.itemId == 1002).num;
             Assert.Equal(earn, BigNumberFormat.format((gold - 1000) / 2));
             bool first = place == 1;

@@ -1,8 +1,5 @@
 // J15-J21 played through the host, each from a save written with the game's own SaveVO and LZMA format.
 using System;
-using System.IO;
-using System.Text;
-using UnityEngine;
 using Xunit;
 
 public class DailyJobTests
@@ -12,27 +9,15 @@ public class DailyJobTests
     // Rank 1003 (shop open), 1000 gold, 100 gems, 30 strength, today's sign-in taken, then edit.
     static void WriteSave(GameSession game, Action<SaveVO> edit)
     {
-        var vo = new SaveVO { rankId = 1003, today = PlayerModel.CalcToday() };
-        vo.playerItems.Add(new SaveVO.ItemRawData { itemId = 1002, num = 1000 });
-        vo.playerItems.Add(new SaveVO.ItemRawData { itemId = 1001, num = 100 });
-        vo.playerItems.Add(new SaveVO.ItemRawData { itemId = 1003, num = 30 });
-        vo.dailySign.pickedDate = PlayerModel.CalcToday();
-        edit(vo);
-        Directory.CreateDirectory(game.DataDir);
-        LZMAFile.compress(new MemoryStream(Encoding.UTF8.GetBytes(JsonUtility.ToJson(vo))), Path.Combine(game.DataDir, "save.asd"));
-    }
-
-    static SaveVO ReadSave(GameSession game)
-    {
-        using (var reader = new StreamReader(LZMAFile.extract(Path.Combine(game.DataDir, "save.asd"))))
+        game.WriteSave(vo =>
         {
-            return JsonUtility.FromJson<SaveVO>(reader.ReadToEnd());
-        }
-    }
-
-    static int Num(SaveVO vo, int itemId)
-    {
-        return vo.playerItems.Find(i => i.itemId == itemId)?.num ?? 0;
+            vo.rankId = 1003;
+            vo.today = PlayerModel.CalcToday();
+            vo.playerItems.Add(new SaveVO.ItemRawData { itemId = 1002, num = 1000 });
+            vo.playerItems.Add(new SaveVO.ItemRawData { itemId = 1001, num = 100 });
+            vo.playerItems.Add(new SaveVO.ItemRawData { itemId = 1003, num = 30 });
+            edit(vo);
+        });
     }
 
     static string Ago(double seconds)
@@ -54,7 +39,7 @@ public class DailyJobTests
             Assert.DoesNotContain("DailySign", screen[4]);
             Assert.EndsWith("\"160\"", GameSession.At(screen[4], "MainUI/topBar/n8/tf"));
             Assert.DoesNotContain("DailySign", game.Play("wait 2.5", "ui", "quit")[1]);
-            SaveVO save = ReadSave(game);
+            SaveVO save = game.ReadSave();
             Assert.Equal(2, save.dailySign.dayIndex);
         }
     }
@@ -72,10 +57,10 @@ public class DailyJobTests
                 "click DailyTask/list/5/n32", "wait 0.3", "click DailyTask/chest0", "wait 0.5", "ui", "quit");
             Assert.Contains("title \"在商店领取2次奖励(2/2)\"", screen[8]);
             Assert.Contains("open=open", GameSession.At(screen[13], "DailyTask/chest0"));
-            SaveVO save = ReadSave(game);
-            Assert.Equal(0, Num(save, 1004));
-            Assert.Equal(1000 + 500 + 2 * 500 + 1000, Num(save, 1002));
-            Assert.Equal(5, Num(save, 1011));
+            SaveVO save = game.ReadSave();
+            Assert.Equal(0, GameSession.Num(save, 1004));
+            Assert.Equal(1000 + 500 + 2 * 500 + 1000, GameSession.Num(save, 1002));
+            Assert.Equal(5, GameSession.Num(save, 1011));
             Assert.True(save.playerTasks.Find(t => t.taskId == 201).picked);
         }
     }
@@ -93,7 +78,7 @@ public class DailyJobTests
             Assert.StartsWith("GTextField title \"已经离线02:30:0", GameSession.At(screen[1], "OfflineGold/title").Trim());
             Assert.EndsWith("\"720\"", GameSession.At(screen[1], "OfflineGold/itemNum"));
             Assert.DoesNotContain("OfflineGold", screen[7]);
-            Assert.Equal(1720, Num(ReadSave(game), 1002));
+            Assert.Equal(1720, GameSession.Num(game.ReadSave(), 1002));
         }
     }
 
@@ -109,7 +94,7 @@ public class DailyJobTests
             Assert.EndsWith("\"13\"", GameSession.At(screen[1], "MainUI/topBar/n5/tf"));
             Assert.StartsWith("GTextField timeTf \"4:5", GameSession.At(screen[1], "MainUI/topBar/timeTf").Trim());
             Assert.EndsWith("\"23\"", GameSession.At(screen[4], "MainUI/topBar/n5/tf"));
-            Assert.Equal(23, Num(ReadSave(game), 1003));
+            Assert.Equal(23, GameSession.Num(game.ReadSave(), 1003));
         }
     }
 
@@ -128,8 +113,8 @@ public class DailyJobTests
             Assert.EndsWith("\"4/5\"", GameSession.At(screen[5], Shop + "b1/usedTimeTf"));
             Assert.Contains("cd=cooling", GameSession.At(screen[5], Shop + "b1"));
             Assert.EndsWith("[disabled]", GameSession.At(screen[5], Shop + "b1/btn"));
-            SaveVO save = ReadSave(game);
-            Assert.Equal(100 + gems, Num(save, 1001));
+            SaveVO save = game.ReadSave();
+            Assert.Equal(100 + gems, GameSession.Num(save, 1001));
             Assert.Equal(1, save.shopDiamondUsed);
         }
     }
@@ -146,9 +131,9 @@ public class DailyJobTests
             Assert.Contains("[disabled] cd=cooling", GameSession.At(screen[9], Shop + "s0"));
             Assert.EndsWith("\"4/5\"", GameSession.At(screen[9], Shop + "s0/usedTimeTf"));
             Assert.EndsWith("\"钻石不足\"", GameSession.At(screen[9], "Alert/title"));
-            SaveVO save = ReadSave(game);
-            Assert.Equal(1000 + 200 + 500, Num(save, 1002));
-            Assert.Equal(80, Num(save, 1001));
+            SaveVO save = game.ReadSave();
+            Assert.Equal(1000 + 200 + 500, GameSession.Num(save, 1002));
+            Assert.Equal(80, GameSession.Num(save, 1001));
             Assert.Equal(1, save.shopGold1Used);
             Assert.Equal(2, save.playerTasks.Find(t => t.taskId == 6).num);
         }
@@ -165,7 +150,7 @@ public class DailyJobTests
                 "wait 0.3", "click ItemsGotPanel/doubleBtn", "wait 0.5", "ui", "quit");
             Assert.DoesNotContain("ItemsGotPanel", screen[7]);
             Assert.EndsWith("\"1.4K\"", GameSession.At(screen[7], "MainUI/topBar/n7/tf"));
-            Assert.Equal(1400, Num(ReadSave(game), 1002));
+            Assert.Equal(1400, GameSession.Num(game.ReadSave(), 1002));
         }
     }
 }

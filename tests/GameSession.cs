@@ -2,6 +2,8 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text;
+using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -38,6 +40,32 @@ public sealed class GameSession : IDisposable
             host.WaitForExit();
             return screen.Replace("\r", "").Split("\n\n").ToArray();
         }
+    }
+
+    /// <summary>
+    /// Writes the save the game loads at start, as SaveService writes it (SaveVO as JSON, LZMA-packed), with today's
+    /// sign-in taken so no popup covers the lobby; edit sets the rest.
+    /// </summary>
+    public void WriteSave(Action<SaveVO> edit)
+    {
+        var vo = new SaveVO();
+        vo.dailySign.pickedDate = PlayerModel.CalcToday();
+        edit(vo);
+        Directory.CreateDirectory(DataDir);
+        LZMAFile.compress(new MemoryStream(Encoding.UTF8.GetBytes(JsonUtility.ToJson(vo))), Path.Combine(DataDir, "save.asd"));
+    }
+
+    public SaveVO ReadSave()
+    {
+        using (var reader = new StreamReader(LZMAFile.extract(Path.Combine(DataDir, "save.asd"))))
+        {
+            return JsonUtility.FromJson<SaveVO>(reader.ReadToEnd());
+        }
+    }
+
+    public static int Num(SaveVO vo, int itemId)
+    {
+        return vo.playerItems.Find(i => i.itemId == itemId)?.num ?? 0;
     }
 
     /// <summary>

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Text;
 using System.Text.RegularExpressions;
-using UnityEngine;
 using Xunit;
 
 // J10-J14 played through the host, each from a save written with the game's own SaveVO and LZMA format.
@@ -11,20 +8,12 @@ public class HeroJobTests
 {
     static void WriteSave(GameSession game, int rankId, int coin, Action<SaveVO> change)
     {
-        var vo = new SaveVO { rankId = rankId };
-        vo.playerItems.Add(new SaveVO.ItemRawData { itemId = 1002, num = coin });
-        vo.dailySign.pickedDate = PlayerModel.CalcToday();
-        change(vo);
-        Directory.CreateDirectory(game.DataDir);
-        LZMAFile.compress(new MemoryStream(Encoding.UTF8.GetBytes(JsonUtility.ToJson(vo))), Path.Combine(game.DataDir, "save.asd"));
-    }
-
-    static SaveVO ReadSave(GameSession game)
-    {
-        using (var reader = new StreamReader(LZMAFile.extract(Path.Combine(game.DataDir, "save.asd"))))
+        game.WriteSave(vo =>
         {
-            return JsonUtility.FromJson<SaveVO>(reader.ReadToEnd());
-        }
+            vo.rankId = rankId;
+            vo.playerItems.Add(new SaveVO.ItemRawData { itemId = 1002, num = coin });
+            change(vo);
+        });
     }
 
     // The dump lines of one list row, up to the next row.
@@ -35,11 +24,6 @@ public class HeroJobTests
         int start = found.Index;
         int end = dump.IndexOf(" #", start + row.Length);
         return end < 0 ? dump.Substring(start) : dump.Substring(start, end - start);
-    }
-
-    static int Num(SaveVO vo, int itemId)
-    {
-        return vo.playerItems.Find(i => i.itemId == itemId)?.num ?? 0;
     }
 
     // J10: at rank 1004 (青铜4) claim rank 1004 plainly and rank 1002 doubled by the ad; a claimed row hides its
@@ -58,9 +42,9 @@ public class HeroJobTests
             Assert.DoesNotContain("btn", Row(screen[6], "RewardLi #34"));
             Assert.Contains("btn \"领取\" [disabled]", Row(screen[6], "RewardLi #31"));
             Assert.Contains("btn \"领取\"\n", Row(screen[6], "RewardLi #33"));
-            SaveVO save = ReadSave(game);
-            Assert.Equal(10, Num(save, 1011));
-            Assert.Equal(1000 + 2 * 1000, Num(save, 1002));
+            SaveVO save = game.ReadSave();
+            Assert.Equal(10, GameSession.Num(save, 1011));
+            Assert.Equal(1000 + 2 * 1000, GameSession.Num(save, 1002));
             Assert.Equal(new List<int> { 1004, 1002 }, save.rankRewardPicked);
         }
     }
@@ -86,8 +70,8 @@ public class HeroJobTests
             Assert.Contains("cd=ready", GameSession.At(screen[8], hero + "upgradeBtn"));
             Assert.Contains("state=breakthrough", GameSession.At(screen[8], "StarupPanel"));
             Assert.EndsWith("\"645.0\"", GameSession.At(screen[8], "StarupPanel/card2/fightPowerTf"));
-            SaveVO save = ReadSave(game);
-            Assert.Equal(848, Num(save, 1002));
+            SaveVO save = game.ReadSave();
+            Assert.Equal(848, GameSession.Num(save, 1002));
             Assert.Equal(1, save.playerTasks.Find(t => t.taskId == 5).num);
         }
     }
@@ -113,9 +97,9 @@ public class HeroJobTests
             Assert.EndsWith("\"重击:攻击时有机会重击当前目标，造成2.5倍伤害\"", GameSession.At(screen[10], "StarupPanel/skillTf"));
             Assert.EndsWith("\"优秀\"", GameSession.At(screen[10], "MainUI/sections/hero/starIcon/title"));
             Assert.Contains("\"10级觉醒\"", GameSession.At(screen[10], "MainUI/sections/hero/starupBtn"));
-            SaveVO save = ReadSave(game);
+            SaveVO save = game.ReadSave();
             Assert.Equal(1, save.heroStars[0]);
-            Assert.Equal(2, Num(save, 1005));
+            Assert.Equal(2, GameSession.Num(save, 1005));
         }
     }
 
@@ -168,10 +152,10 @@ public class HeroJobTests
             Assert.Contains("lvTf \"6\"", troop);
             Assert.Contains("title \"优秀\"", troop);
             Assert.Contains("skillTf \"破甲斩：剑士猛力劈砍，造成2倍伤害\"", troop);
-            SaveVO save = ReadSave(game);
+            SaveVO save = game.ReadSave();
             Assert.Equal(new List<int> { 6, 1, 1, 1, 1 }, save.troopLvs);
             Assert.Equal(1, save.troopStars[0]);
-            Assert.Equal(909, Num(save, 1002));
+            Assert.Equal(909, GameSession.Num(save, 1002));
             Assert.Equal(1, save.playerTasks.Find(t => t.taskId == 5).num);
         }
     }

@@ -2,29 +2,19 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Text;
 using Xunit;
 
 public class LobbyJobTests
 {
     const string War = "MainUI/sections/war/war/";
 
-    // A save as the game writes it, with today's sign-in taken so no popup covers the lobby.
     static void WriteSave(GameSession game, int strength, Action<SaveVO> edit = null)
     {
-        var vo = new SaveVO();
-        vo.playerItems.Add(new SaveVO.ItemRawData { itemId = 1003, num = strength });
-        vo.dailySign.pickedDate = DateTime.Now.ToString("yyyy-MM-dd");
-        edit?.Invoke(vo);
-        Directory.CreateDirectory(game.DataDir);
-        LZMAFile.compress(new MemoryStream(Encoding.UTF8.GetBytes(UnityEngine.JsonUtility.ToJson(vo))),
-            Path.Combine(game.DataDir, "save.asd"));
-    }
-
-    static SaveVO ReadSave(GameSession game)
-    {
-        var text = new StreamReader(LZMAFile.extract(Path.Combine(game.DataDir, "save.asd"))).ReadToEnd();
-        return UnityEngine.JsonUtility.FromJson<SaveVO>(text);
+        game.WriteSave(vo =>
+        {
+            vo.playerItems.Add(new SaveVO.ItemRawData { itemId = 1003, num = strength });
+            edit?.Invoke(vo);
+        });
     }
 
     // J2: the bottom menu moves the highlight and slides the chosen section in.
@@ -110,7 +100,7 @@ public class LobbyJobTests
             string[] scene = s[8].Split('\n');
             Assert.Equal(12, scene.Count(l => l.StartsWith("Hero(Clone)")));
             Assert.Equal(12, scene.Count(l => l.StartsWith("TeamCenter(Clone)")));
-            Assert.Equal(2, ReadSave(game).playerItems.Single(i => i.itemId == 1003).num);
+            Assert.Equal(2, game.ReadSave().playerItems.Single(i => i.itemId == 1003).num);
         }
     }
 
