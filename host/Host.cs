@@ -11,11 +11,11 @@ using UnityEngine;
 /// <summary>
 /// Does Unity's part and the device's: builds the first scene in code, sends the start messages,
 /// runs frames at 30 per second of game time paced to real time, and plays typed commands as the
-/// screen and touch panel. The tests boot through the same Boot and Execute.
+/// screen and touch panel. The tests start this same program (tests/GameSession.cs).
 /// </summary>
 public static class Host
 {
-    public const float FrameTime = 1f / 30f;
+    private const float FrameTime = 1f / 30f;
 
     private static readonly Stopwatch Clock = Stopwatch.StartNew();
     private static double _nextFrame;
@@ -49,7 +49,7 @@ public static class Host
     /// AddComponent or by activating the object), then OnApplicationPause(false). Start and the
     /// frames follow with the first wait.
     /// </summary>
-    public static void Boot(string dataDir)
+    private static void Boot(string dataDir)
     {
         Directory.CreateDirectory(dataDir);
         Application.persistentDataPath = dataDir;
@@ -89,14 +89,13 @@ public static class Host
 
     /// <summary>
     /// Runs one command line and writes its answer; an unknown command or path gets an error line.
-    /// Returns false once the game has quit.
     /// </summary>
-    public static bool Execute(string commandLine, TextWriter output)
+    private static void Execute(string commandLine, TextWriter output)
     {
         string[] words = commandLine.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (_quit || words.Length == 0)
         {
-            return !_quit;
+            return;
         }
         try
         {
@@ -110,7 +109,6 @@ public static class Host
         {
             output.WriteLine(Run(new[] { "quit" }));
         }
-        return !_quit;
     }
 
     private static string Run(string[] w)
