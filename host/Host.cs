@@ -184,6 +184,10 @@ public static class Host
         if (!_paused)
         {
             PlayerLoop.RunFrame(FrameTime);
+            // The frame's battle update runs on the worker thread: the next frame waits for it.
+            var done = new ManualResetEventSlim();
+            utils.Loom.InvokeAsync(done.Set);
+            done.Wait();
         }
     }
 

@@ -9,28 +9,24 @@ namespace UnityEngine
 {
     public class Time
     {
-        internal static double timeD, unscaledD;
+        internal static double timeD;
 
         public static float time => (float)timeD;
         public static float deltaTime { get; private set; }
         public static float timeScale { get; set; } = 1f;
-        public static float unscaledTime => (float)unscaledD;
-        public static float unscaledDeltaTime { get; private set; }
         public static int frameCount { get; private set; }
 
         internal static void Advance(float dt)
         {
-            unscaledDeltaTime = dt;
             deltaTime = dt * timeScale;
             timeD += deltaTime;
-            unscaledD += dt;
             frameCount++;
         }
 
         internal static void Reset()
         {
-            timeD = unscaledD = 0;
-            deltaTime = unscaledDeltaTime = 0;
+            timeD = 0;
+            deltaTime = 0;
             timeScale = 1f;
             frameCount = 0;
         }
@@ -80,7 +76,6 @@ namespace UnityEngine
         public static Touch[] touches => (Touch[])m_Touches.Clone();
         public static int touchCount => m_Touches.Length;
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
-        public static bool GetKey(KeyCode key) => keysDown.Contains(key);
         public static bool GetKeyUp(KeyCode key) => keysUp.Contains(key);
         public static bool GetMouseButtonDown(int button) => button == 0 && mouse && !mousePrev;
         public static bool GetMouseButton(int button) => button == 0 && mouse;
