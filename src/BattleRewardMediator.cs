@@ -38,8 +38,8 @@ public class BattleRewardMediator : NTUIMediatorBase
         int starNum = save.exp * DWStarMax / rank.exp;
         for (int i = 0; i < DWStarMax; i++)
         {
-            // Stars with an index greater than starNum are grayed, so starNum + 1 stars stay lit.
-            _mainView.GetChild("star" + i).grayed = (starNum < i);
+            // Stars with an index at or above starNum are grayed, so starNum stars stay lit.
+            _mainView.GetChild("star" + i).grayed = (starNum <= i);
         }
 
         _mainView.GetChild("duanweiTf").asTextField.text = rank.rankLv.ToString();

@@ -81,11 +81,13 @@ public class BattleSkillBtnMediator : NTUIMediatorBase
     {
         if (_vo != null)
         {
-            // The cast runs off the main thread. The cooldown display is then restarted back on
-            // the main thread.
+            // The cast runs off the main thread on the VO and hero read here. The cooldown display
+            // is then restarted back on the main thread.
+            var vo = _vo;
+            var playerHeroId = PlayerModel.getInstance().playerHeroId;
             Loom.InvokeAsync(delegate
             {
-                PlayerSkillCastHelper.Cast(_vo, PlayerModel.getInstance().playerHeroId);
+                PlayerSkillCastHelper.Cast(vo, playerHeroId);
                 Loom.InvokeMain(TickCd);
             });
         }

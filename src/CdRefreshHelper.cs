@@ -38,9 +38,8 @@ public class CdRefreshHelper
                 
             if (timeTf != null)
             {
-                // The hh format wraps at 24 hours, so longer cooldowns show only the hours within
-                // the day.
-                timeTf.text = remainTime.ToString(@"hh\:mm\:ss");   
+                // Whole hours, so cooldowns longer than a day keep their days.
+                timeTf.text = ((int)remainTime.TotalHours).ToString("00") + remainTime.ToString(@"\:mm\:ss");   
             }
 
             if (btn != null)

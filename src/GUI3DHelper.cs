@@ -22,7 +22,7 @@ public class GUI3DHelper
         if (_hero3D != null && _hero3D.parent != null)
         {
             // Only destroys the object if it has a parent.
-            UnityEngine.Object.Destroy(_hero3D);
+            UnityEngine.Object.Destroy(_hero3D.gameObject);
             _hero3D = null;
         }
     }
@@ -78,8 +78,9 @@ public class GUI3DHelper
 
         var wrapper = new GoWrapper(obj);
         _hero3DPlacer.SetNativeObject(wrapper);
+        _hero3D = obj.transform;
         
-        // Returns this so calls can be chained; the created object is not stored in _hero3D.
+        // Returns this so calls can be chained; the created object is kept in _hero3D for Dispose.
         return this;
     }
 

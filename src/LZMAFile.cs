@@ -10,8 +10,8 @@ public class LZMAFile
   public static void compress(string ipFileName, string opFileName)
   {
     FileStream tempOpenStream = new FileStream(ipFileName, FileMode.Open);
-    // OpenOrCreate doesn't truncate, so a shorter output leaves old trailing bytes in the file.
-    FileStream tempOutputStream = new FileStream(opFileName, FileMode.OpenOrCreate);
+    // Create truncates, so a shorter output leaves no old trailing bytes in the file.
+    FileStream tempOutputStream = new FileStream(opFileName, FileMode.Create);
 
     LZMA.Encoder encoder = new LZMA.Encoder();
     encoder.WriteCoderProperties(tempOutputStream);
@@ -32,8 +32,8 @@ public class LZMAFile
   /// </summary>
   public static void extract(string ipFileName, string opFileName)
   {
-    FileStream tempOpenStream = new FileStream(ipFileName, FileMode.Open);
-    FileStream tempOutputStream = new FileStream(opFileName, FileMode.OpenOrCreate);
+    using FileStream tempOpenStream = new FileStream(ipFileName, FileMode.Open);
+    using FileStream tempOutputStream = new FileStream(opFileName, FileMode.Create);
 
     LZMA.Decoder decoder = new LZMA.Decoder();
     byte[] properties = new byte[5];
@@ -56,7 +56,7 @@ public class LZMAFile
 
   public static void compress(Stream inputStream, string opFileName)
   {
-    FileStream tempOutputStream = new FileStream(opFileName, FileMode.OpenOrCreate);
+    FileStream tempOutputStream = new FileStream(opFileName, FileMode.Create);
 
     LZMA.Encoder encoder = new LZMA.Encoder();
     encoder.WriteCoderProperties(tempOutputStream);
@@ -77,7 +77,7 @@ public class LZMAFile
   /// </summary>
   public static Stream extract(string ipFileName)
   {
-    FileStream tempOpenStream = new FileStream(ipFileName, FileMode.Open);
+    using FileStream tempOpenStream = new FileStream(ipFileName, FileMode.Open);
     MemoryStream tempOutputStream = new MemoryStream();
 
     LZMA.Decoder decoder = new LZMA.Decoder();

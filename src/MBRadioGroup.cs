@@ -10,7 +10,7 @@ public class MBRadioGroup : MonoBehaviour
   public int groupId;
 
   /// <summary>
-  /// Static, so groups outlive scenes, and destroyed options stay in the list.
+  /// Static, so groups outlive scenes; a destroyed option leaves its list.
   /// </summary>
   public static Dictionary<int, List<IRadioOpt>>
     radioGroups = new Dictionary<int, List<IRadioOpt>>();
@@ -21,6 +21,11 @@ public class MBRadioGroup : MonoBehaviour
     if (!radioGroups.ContainsKey(groupId)) radioGroups[groupId] = new List<IRadioOpt>();
 
     radioGroups[groupId].Add(GetComponent<IRadioOpt>());
+  }
+
+  private void OnDestroy()
+  {
+    radioGroups[groupId].Remove(GetComponent<IRadioOpt>());
   }
 
   public void Start()

@@ -5,7 +5,7 @@ public class QualityUtil
     public static void SetUpFullQuality()
     {
         string[] names = QualitySettings.names;
-        Debug.Log("QualityUtil/HasQuality" + names);
+        Debug.Log("QualityUtil/HasQuality" + string.Join(",", names));
 
         int qualityLevel = QualitySettings.GetQualityLevel();
         Debug.Log("QualityUtil/当前品质" + qualityLevel);

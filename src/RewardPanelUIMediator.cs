@@ -51,14 +51,14 @@ public class RewardPanelUIMediator : NTUIMediatorBase
 			if(rankVO.rankGrade != grade) {
 				if(grade > 0) {
 					confVOs.Add(new RankListVO(){rankGrade = grade});
+					// findIndex counts every queued entry before the current rank, caps included,
+					// so it lines up with list positions.
+					if (rankVO.rankId <= rankId)
+					{
+						findIndex ++;
+					}
 				}
 				grade = rankVO.rankGrade;
-				// findIndex counts every queued entry before the current rank, caps included, so
-				// it lines up with list positions.
-				if (rankVO.rankId < rankId)
-				{
-					findIndex ++;
-				}
 			}
 			confVOs.Add(new RankListVO{rankVO = rankVO});
 			if (rankVO.rankId < rankId)

@@ -100,9 +100,8 @@ public class StrengthHelper
             _lastTickTime = timeCurr;
         }
 
-        // Negative while a tick is due but not yet applied; it is reset on the same frame the tick
-        // fires.
-        strengthRecoveryLeftSec = _secondsInterval - delta;
+        // Measured from the last tick, so it is reset to a full interval on the frame the tick fires.
+        strengthRecoveryLeftSec = _secondsInterval - (timeCurr - _lastTickTime);
         
         NextFrameController.active.Enqueue(Update);
     }

@@ -37,20 +37,21 @@ public class BattleJobTests
     }
 
     // J6: a press off the UI shows the pad; holding a drag right walks the player's hero right on screen and the
-    // camera follows it; lifting the finger hides the pad.
+    // camera follows it; lifting the finger hides the pad; a press on a skill button shows no pad.
     [Fact]
     public void DragWalksTheHeroThatWayAndTheCameraFollows()
     {
         using (var game = new GameSession())
         {
             string[] s = Battle(game, 1001, "scene", "touch down 540 900", "touch move 640 900", "ui", "wait 1.5",
-                "scene", "touch up 640 900", "wait 0.5", "ui", "quit");
+                "scene", "touch up 640 900", "wait 0.5", "ui", "touch down 675 145", "ui", "quit");
             Vector3 from = All(s[0], "CameraWrapper")[0], to = All(s[5], "CameraWrapper")[0];
             Assert.Contains(All(s[5], "Hero(Clone)"), h => (h - to).magnitude < 0.5f);
             Vector3 step = to - from;
             Assert.True(step.x > 3 && Mathf.Abs(step.x + step.z) < 0.5f, "walked " + step);
             GameSession.At(s[3], "BattleUI/joystickPad");
             Assert.DoesNotContain("joystickPad", s[8]);
+            Assert.DoesNotContain("joystickPad", s[10]);
         }
     }
 
@@ -96,7 +97,7 @@ public class BattleJobTests
 
     // J9: at rank 1006 (10 exp) the player walks into the mist and dies; the result shows place and earnings; the
     // double button (an ad) pays twice the earnings and leads to the lobby. Saved: gold, that place's rank/map
-    // progress (a loss costs 5 exp at this rank), the battles tasks.
+    // progress (a loss costs 5 exp at this rank, of 30), the battles tasks; the result shows a star per 6 exp.
     [Fact]
     public void PlayerDeadEndsTheBattleWithPlaceEarningsAndProgress()
     {
@@ -112,6 +113,7 @@ public class BattleJobTests
             Assert.Equal(earn, BigNumberFormat.format((gold - 1000) / 2));
             bool first = place == 1;
             Assert.Equal((1006, first ? 25 : 5, first ? 1002 : 1001), (vo.rankId, vo.exp, vo.highestMapId));
+            Assert.Equal(first ? 4 : 0, Enumerable.Range(0, 5).Count(i => !GameSession.At(s[3], "BattleResult/star" + i).EndsWith("[grayed]")));
             Assert.Equal(1, vo.playerTasks.Find(t => t.taskId == 2).num);
             Assert.Equal(first ? 1 : 0, vo.playerTasks.Find(t => t.taskId == 3)?.num ?? 0);
         }

@@ -48,6 +48,28 @@ public class FormatTests
         }
     }
 
+    // A save or extracted file written over a longer one keeps none of its old bytes.
+    [Fact]
+    public void CompressAndExtractReplaceALongerFile()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        Directory.CreateDirectory(dir);
+        string packed = Path.Combine(dir, "save.asd"), plain = Path.Combine(dir, "save.json");
+        try
+        {
+            File.WriteAllBytes(packed, new byte[100000]);
+            File.WriteAllBytes(plain, new byte[100000]);
+            LZMAFile.compress(new MemoryStream(Encoding.UTF8.GetBytes("{\"exp\":3}")), packed);
+            Assert.True(new FileInfo(packed).Length < 100);
+            LZMAFile.extract(packed, plain);
+            Assert.Equal("{\"exp\":3}", File.ReadAllText(plain));
+        }
+        finally
+        {
+            Directory.Delete(dir, true);
+        }
+    }
+
     [Fact]
     public void ExtractReadsFileWrittenByXz()
     {

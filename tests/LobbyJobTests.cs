@@ -36,7 +36,7 @@ public class LobbyJobTests
         }
     }
 
-    // J3: rank badge, stars from exp (20 of 30 lights four), exp bar and the next rank's reward.
+    // J3: rank badge, stars from exp (20 of 30 lights three), exp bar and the next rank's reward.
     [Fact]
     public void WarSectionShowsRankAndExp()
     {
@@ -49,8 +49,8 @@ public class LobbyJobTests
             Assert.EndsWith("\"白银\"", GameSession.At(dump, dw + "duanweiTf2"));
             Assert.EndsWith("\"2\"", GameSession.At(dump, dw + "duanweiTf"));
             Assert.EndsWith("url=ui://icons/dw_icon_lv_2", GameSession.At(dump, dw + "duanweiLoader"));
-            Assert.EndsWith("star3", GameSession.At(dump, dw + "star3"));
-            Assert.EndsWith("[grayed]", GameSession.At(dump, dw + "star4"));
+            Assert.EndsWith("star2", GameSession.At(dump, dw + "star2"));
+            Assert.EndsWith("[grayed]", GameSession.At(dump, dw + "star3"));
             string reward = "MainUI/sections/war/reward/";
             Assert.EndsWith("value=20/30", GameSession.At(dump, reward + "rewardProgressBar"));
             Assert.EndsWith("\"觉醒石x10\"", GameSession.At(dump, reward + "rewardItemTf"));

@@ -1,5 +1,5 @@
 // Stand-in for FairyGUI (tweens): GTweener values run over the engine's frames (scaled Time.deltaTime, as FairyGUI
-// does by default), driven by a hidden GameObject's StageEngine.Update; ease, delay and completion callbacks.
+// does by default), driven by a hidden GameObject's StageEngine.Update; ease, delay, completion callbacks and Kill.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -97,6 +97,13 @@ namespace FairyGUI
             lock (tweens)
                 tweens.Add(t);
             return t;
+        }
+
+        // Stops the target's tweens without completing them.
+        public static void Kill(object target)
+        {
+            lock (tweens)
+                tweens.RemoveAll(t => ReferenceEquals(t.target, target));
         }
 
         internal static void Clear()

@@ -39,6 +39,7 @@ namespace Bomb.Scripts.gui
 
         private bool _isPressing;
         private bool _enabled;
+        private bool _looping;
 
         public bool Enabled
         {
@@ -47,9 +48,9 @@ namespace Bomb.Scripts.gui
             {
                 _enabled = value;
                 // Every toggle drops any press in progress and hides the pad. Enabling starts a
-                // per-frame loop that stops once _enabled is false.
+                // per-frame loop, unless one is still queued, that stops once _enabled is false.
                 onRelease();
-                if (_enabled)
+                if (_enabled && !_looping)
                 {
                     Update();
                 }
@@ -67,6 +68,7 @@ namespace Bomb.Scripts.gui
             indicator.SetXY(vector.x + centerX, centerY + vector.y);
             float angle = Mathf.Atan2(vector.y, vector.x) * 180 / Mathf.PI;
             indicator.rotation = angle + 90;
+            _looping = _enabled;
             if (_enabled)
             {
                 NextFrameController.active.Enqueue(Update);
@@ -95,7 +97,7 @@ namespace Bomb.Scripts.gui
             {
                 foreach (Touch touch in Input.touches)
                 {
-                    if (touch.phase== TouchPhase.Began)
+                    if (touch.phase== TouchPhase.Began && !Stage.isTouchOnUI)
                     {
                         lastMousePos = touch.position;
                         onPress();
@@ -104,7 +106,7 @@ namespace Bomb.Scripts.gui
                     {
                         onRelease();
                     }
-                    else if (touch.phase== TouchPhase.Moved)
+                    else if (touch.phase== TouchPhase.Moved && _isPressing)
                     {
                         // For touch input, offset accumulates per-frame deltas instead.
                         offset += touch.deltaPosition;
