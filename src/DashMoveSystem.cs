@@ -37,10 +37,11 @@ public class DashMoveSystem : IExecuteSystem
         var vecDiff = end - begin;
         // Normalised progress, e.g. 0.3s into a 0.6s dash gives 0.5, eased to 0.75 of the way.
         var timeDelta = (now - gameEntity.dashMove.beginTime) / gameEntity.dashMove.duration;
-        // After the dash the target position is also cleared so normal movement does not pull the
-        // unit back.
+        // After the dash the unit is put on the end position and the target position is cleared
+        // so normal movement does not pull the unit back.
         if (timeDelta > 1)
         {
+            gameEntity.ReplacePosition(end);
             gameEntity.RemoveDashMove();
             if (gameEntity.hasTargetPosition)
             {

@@ -213,13 +213,13 @@ public static class DotsUtils {
                 var ability = spell.SpellConfig.LifeAbility;
                 if (null == ability) continue;
                 if (ability.type == AbilityType.DianWeiMaxHP) {
-                    entity.AddMaxHpAbility(ability);
+                    entity.ReplaceMaxHpAbility(ability);
                 }
                 else if (ability.type == AbilityType.ReflectRangeHit) {
-                    entity.AddReflectRangeHitAbility(ability);
+                    entity.ReplaceReflectRangeHitAbility(ability);
                 }
                 else if (ability.type == AbilityType.FrozenCaster) {
-                    entity.AddFrozenCasterAbility(ability);
+                    entity.ReplaceFrozenCasterAbility(ability);
                 }
                 else {
                     Debug.LogWarning("DotsUtils/160 未处理的AbilityType" + ability.type);

@@ -269,7 +269,7 @@ public class GameController : MonoBehaviour
 
     private void OnDestroy()
     {
-        allSystems.TearDown();
+        allSystems?.TearDown();
     }
 
 

@@ -162,9 +162,8 @@ public class HeroFindTargetSystem : IExecuteSystem
                 }
                 
                 h.ReplaceLockedTargetUnit(firstLeft.id.value,now);
-                // Reads firstLeft's lockedCount but writes it to closetMatched; firstLeft must own
-                // the LockedCount component.
-                closetMatched.ReplaceLockedCount(firstLeft.lockedCount.value + 1);
+                // The locked unit's own counter rises by one.
+                firstLeft.ReplaceLockedCount(firstLeft.lockedCount.value + 1);
                 if (closetMatched.isPlayerManaged && closetMatched.hasLockedMasterTarget 
                                                   && closetMatched.lockedMasterTarget.TargetId == h.id.value)
                 {

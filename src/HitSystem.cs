@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Entitas;
 using UnityEngine;
 
@@ -74,11 +75,11 @@ public class HitSystem : ReactiveSystem<GameEntity>
                 if (dmg != 0)
                 {
                     float newHealth = receiver.health.value - dmg;
-                    // A hero cannot die while he still has troops; his health stops at 1.
+                    // A hero cannot die while he still has living troops; his health stops at 1.
                     if (newHealth <= 0 &&  receiver.hasHero)
                     {
                         //如果英雄血量归0 但是还有活着的护卫则蹭蹭掉为1
-                        int countTemates = _contexts.game.GetEntitiesWithMasterId(receiver.id.value).Count;
+                        int countTemates = _contexts.game.GetEntitiesWithMasterId(receiver.id.value).Count(t => !t.isDying);
                         if (countTemates>0)
                         {
                             newHealth = 1; 

@@ -19,8 +19,11 @@ public class MBAnimator : MonoBehaviour {
 
     public void ChangeColor(Color tintColor) {
         this.tintColor = tintColor;
+        var meshRenderer = GetComponent<MeshRenderer>();
+        // Loads this renderer's own values first, so only the colour changes.
+        meshRenderer.GetPropertyBlock(_sharedMaterialPropertyBlock);
         _sharedMaterialPropertyBlock.SetColor("_Color", tintColor);
-        GetComponent<MeshRenderer>().SetPropertyBlock(_sharedMaterialPropertyBlock);
+        meshRenderer.SetPropertyBlock(_sharedMaterialPropertyBlock);
     }
 
     /// <summary>

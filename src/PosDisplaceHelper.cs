@@ -121,6 +121,7 @@ public class PosDisplaceHelper
                 }
             }
 
+            var emptyKeys = new List<int>();
             foreach (var kv in roundDesiredPosLock)
             {
                 var lockedSet = kv.Value;
@@ -140,6 +141,16 @@ public class PosDisplaceHelper
                 {
                     lockedSet.Remove(removeKey);
                 }
+
+                if (lockedSet.Count == 0)
+                {
+                    emptyKeys.Add(kv.Key);
+                }
+            }
+
+            foreach (var emptyKey in emptyKeys)
+            {
+                roundDesiredPosLock.Remove(emptyKey);
             }
         }
     }
@@ -194,7 +205,7 @@ public class PosDisplaceHelper
         {
             var halfCount = roundOffsetList.Count / 2;
             // 伪线性探测，寻找弧度最接近的点，半数以内若未找到则会选取半圈的点位
-            for (var halfStep = 1; halfStep < halfCount; halfStep++)
+            for (var halfStep = 0; halfStep < halfCount; halfStep++)
             {
                 index = (desireOffsetLockIndex + halfStep) % roundOffsetList.Count;
 					
@@ -233,8 +244,8 @@ public class PosDisplaceHelper
         {
             roundOffsetList = new List<Vector2>();
             preComputedRoundOffsetListByR[r] = roundOffsetList;
-            // r=0 yields an empty list, and the indexing by Count in the caller then fails.
-            int roundCount = Mathf.CeilToInt(2 * Mathf.PI * r);
+            // r=0 yields the one point at the centre, so the caller's indexing by Count holds.
+            int roundCount = Mathf.Max(1, Mathf.CeilToInt(2 * Mathf.PI * r));
             float step = Mathf.Deg2Rad * (360f / (roundCount));
             float angle = 0;
             for (var i = 0; i < roundCount; i++)

@@ -75,6 +75,7 @@ public class ProjectileSystem: IExecuteSystem {
 	            }
                 pro.ReplacePosition(targetPos);
                 RaiseHit(pro);
+                RaiseRefract(pro);
                 
 			    // Marked dying and destroyed on the same frame, so this is handled only once.
 			    pro.isDying = true;

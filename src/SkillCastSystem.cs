@@ -385,7 +385,11 @@ public class SkillCastSystem : ReactiveSystem<GameEntity>
     private bool ChooseTargetHero(SkillCastComponent skillCast)
     {
         _toHeroId = skillCast.toHeroId;
-        _toHero = null;
+        _toHero = _game.GetEntityWithId(_toHeroId);
+        if (_toHero == null)
+        {
+            _toHeroId = 0;
+        }
         if (_toHeroId == 0 && _caster.hasLockedMasterTarget)
         {
             _toHeroId = _caster.lockedMasterTarget.TargetId;

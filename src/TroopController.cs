@@ -261,12 +261,18 @@ public class TroopController : MonoBehaviour
         {
             ChildrenPlayAnim(2, true);
             dotsRotLock.AcquireReaderLock(1000);
-            if (_transform == null)
+            try
             {
-                Debug.Log("TroopController/204 transform is null  ,isDying=" + isDying);
+                if (_transform == null)
+                {
+                    Debug.Log("TroopController/204 transform is null  ,isDying=" + isDying);
+                }
+                this._transform.rotation = dotsRot;
             }
-            this._transform.rotation = dotsRot;
-            dotsRotLock.ReleaseReaderLock();
+            finally
+            {
+                dotsRotLock.ReleaseReaderLock();
+            }
         }
     }
 

@@ -196,7 +196,7 @@ public class TroopDecideSystem : IExecuteSystem
                 }
                 else
                 {
-                    if (e.hasHero && IsMasterTargetEscaped(e))
+                    if (e.hasHero && e.hasLockedMasterTarget && IsMasterTargetEscaped(e))
                     {
                         ClearMasterTarget(e);
                         continue;

@@ -145,6 +145,11 @@ public class TroopFindTargetUnitSystem : IExecuteSystem
                 var attackMeIndex = index % targetSlaveTroops.Count;
                 overridenTargetUnit = targetSlaveTroops[attackMeIndex];
             }
+            if (attackerEntity.hasLockedTargetUnit)
+            {
+                // The old target's counter drops before the new one's rises.
+                DotsUtils.UpdateLockCount(attackerEntity.lockedTargetUnit.TargetId, -1);
+            }
             attackerEntity.ReplaceLockedTargetUnit(overridenTargetUnit.id.value, now);
             
             attackerEntity.ReplaceLockedMasterTarget(overridenMasterId, now);

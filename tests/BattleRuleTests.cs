@@ -82,13 +82,13 @@ public class BattleRuleTests
         Frame();
     }
 
-    // Newbie easing halves hits on the player only; a hero keeps 1 HP while an escort lives; healing stops at max; a
-    // fallen escort is left for its hero, a fallen hero's troops for his killer, who the kill feed names.
+    // Newbie easing halves hits on the player only; a hero keeps 1 HP while an escort lives, not once it is dying;
+    // healing stops at max; a fallen escort is left for its hero, a fallen hero's troops for his killer, who the kill
+    // feed names.
     [Fact]
     public void HitsHurtHealAndKillByTheBattleRules()
     {
         var hits = new HitSystem(ctx);
-        var destroy = new DestroySystem(ctx);
         GameEntity me = Hero(0, 0), rival = Hero(1, 5), escort = Troop(0, me);
         float myMax = me.healthMax.buffedValue, rivalMax = rival.healthMax.buffedValue;
         LevelService.NewbeProtectRate = 1;
@@ -106,7 +106,6 @@ public class BattleRuleTests
         hits.Execute();
         Assert.True(escort.isDying);
         Assert.Equal(me.id.value, ctx.game.GetGroup(GameMatcher.DeadTroop).GetSingleEntity().deadTroop.OldMasterId);
-        destroy.Execute();
         Hit(1e6f, me, rival);
         hits.Execute();
         Assert.True(me.isDying);
@@ -116,6 +115,22 @@ public class BattleRuleTests
         string feed = Frame();
         Assert.Contains(level.matchVos[1].nickname + "</font> 击杀了 <font", feed);
         Assert.EndsWith(">" + level.matchVos[0].nickname + "</font>", feed);
+    }
+
+    // Troops by their hero go for his locked squad (the hero himself when it has no troops); a troop switched to
+    // another squad releases its old target's lock.
+    [Fact]
+    public void TroopsTakeTheHerosLockAndReleaseTheOldTarget()
+    {
+        var find = new TroopFindTargetUnitSystem(ctx);
+        GameEntity me = Hero(0, 0), a = Hero(1, 5), b = Hero(2, -5), mine = Troop(0.5f, me);
+        me.ReplaceLockedMasterTarget(a.id.value, 0);
+        me.ReplaceLockedTargetUnit(a.id.value, 0);
+        find.Execute();
+        Assert.Equal((a.id.value, 1), (mine.lockedTargetUnit.TargetId, a.lockedCount.value));
+        me.ReplaceLockedMasterTarget(b.id.value, 0);
+        find.Execute();
+        Assert.Equal((b.id.value, 0, 1), (mine.lockedTargetUnit.TargetId, a.lockedCount.value, b.lockedCount.value));
     }
 
     // Each second the mist takes an escort from each hero outside, or 10% of his health if he has none; after 10 s

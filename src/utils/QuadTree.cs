@@ -154,17 +154,21 @@ namespace utils
             Rect quadBounds = ((GameEntity)(object) copy).position.GetQuadBounds();
             if (nodes[0] != null)//检测 pRect 是否能放入子节点
             {
-                // Only the first listed child receives the item, even when GetIndexes lists
-                // several.
+                // Every listed child receives the item, as when a split hands its objects down.
                 List<int> indexes = GetIndexes(quadBounds);
+                bool inserted = false;
                 for (int i = 0; i < indexes.Count; i++)
                 {
                     int index = indexes[i];
                     if (index != -1)
                     {
                         nodes[index].Insert(copy);
-                        return;
+                        inserted = true;
                     }
+                }
+                if (inserted)
+                {
+                    return;
                 }
             }
             // Reached when there are no children yet or every index is -1.

@@ -60,7 +60,10 @@ namespace UnityEngine
         public bool receiveShadows = true;
         internal MaterialPropertyBlock block;
 
-        public void SetPropertyBlock(MaterialPropertyBlock properties) => block = properties;
+        // The renderer keeps a copy of the block's values, and hands them back into a block.
+        public void SetPropertyBlock(MaterialPropertyBlock properties) => block = properties.CopyTo(new MaterialPropertyBlock());
+
+        public void GetPropertyBlock(MaterialPropertyBlock dest) => (block ?? new MaterialPropertyBlock()).CopyTo(dest);
     }
 
     public class MeshRenderer : Renderer
@@ -97,6 +100,18 @@ namespace UnityEngine
         public void SetInt(string name, int value)
         {
             lock (values) values[name] = value;
+        }
+
+        internal MaterialPropertyBlock CopyTo(MaterialPropertyBlock dest)
+        {
+            List<KeyValuePair<string, object>> copy;
+            lock (values) copy = new List<KeyValuePair<string, object>>(values);
+            lock (dest.values)
+            {
+                dest.values.Clear();
+                foreach (var kv in copy) dest.values[kv.Key] = kv.Value;
+            }
+            return dest;
         }
     }
 
