@@ -22,8 +22,9 @@ public class SkillJobTests
     }
 
     // J22: only a battle's rank-up queues the panel. One rank short of the hero section's unlock, a strong player
-    // (lv-30 army, summon portal and the other shelf skills cast) comes first by score (10/10 tries; the mist ends
-    // the battle within ~100 s of 120); back in the lobby the feature unlocked panel names the rank reached.
+    // (lv-30 army, summon portal and the other shelf skills cast) comes first by score (16/16 tries; the battle ends
+    // within 50-155 s, so the clicks go on for 180 s); back in the lobby the feature unlocked panel names the rank
+    // reached.
     [Fact]
     public void RankUpShowsFeatureUnlockedPanelOnNextLobby()
     {
@@ -38,7 +39,7 @@ public class SkillJobTests
                 vo.playerSkillLvs = new List<int> { 5, 1, 1, 1, 5, 1, 1, 1, 5 };
             });
             var commands = new List<string> { "wait 3", "click MainUI/sections/war/war/startBtn", "wait 11" };
-            for (int i = 0; i < 24; i++)
+            for (int i = 0; i < 36; i++)
             {
                 commands.AddRange(new[] { "click BattleUI/skillsPanel/btn0", "click BattleUI/skillsPanel/btn1",
                     "click BattleUI/skillsPanel/btn2", "wait 5", "click BattleResult" });
