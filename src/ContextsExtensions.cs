@@ -8,7 +8,7 @@ public static class ContextsExtensions {
     /// </summary>
     public static System.Collections.Generic.HashSet<GameEntity> GetEntitiesWithDeadTroop(this GameContext context, uint OldMasterId) {
         // Throws if no "DeadTroop" index is registered or if its key type is not uint.
-        return ((EntityIndex<GameEntity, uint>)context.GetEntityIndex("DeadTroop")).GetEntities(OldMasterId);
+        return ((EntityIndex<GameEntity, uint>)context.GetEntityIndex(Contexts.DeadTroop)).GetEntities(OldMasterId);
     }
 
     /// <summary>
@@ -16,14 +16,14 @@ public static class ContextsExtensions {
     /// has the value.
     /// </summary>
     public static System.Collections.Generic.HashSet<GameEntity> GetEntitiesWithFaction(this GameContext context, int value) {
-        return ((EntityIndex<GameEntity, int>)context.GetEntityIndex("Faction")).GetEntities(value);
+        return ((EntityIndex<GameEntity, int>)context.GetEntityIndex(Contexts.Faction)).GetEntities(value);
     }
 
     /// <summary>
     /// Id is a primary index, so at most one entity matches. Null means no entity has this id.
     /// </summary>
     public static GameEntity GetEntityWithId(this GameContext context, uint value) {
-        return ((PrimaryEntityIndex<GameEntity, uint>)context.GetEntityIndex("Id")).GetEntity(value);
+        return ((PrimaryEntityIndex<GameEntity, uint>)context.GetEntityIndex(Contexts.Id)).GetEntity(value);
     }
 
     /// <summary>
@@ -31,13 +31,13 @@ public static class ContextsExtensions {
     /// throws.
     /// </summary>
     public static System.Collections.Generic.HashSet<GameEntity> GetEntitiesWithMasterId(this GameContext context, uint value) {
-        return ((EntityIndex<GameEntity, uint>)context.GetEntityIndex("MasterId")).GetEntities(value);
+        return ((EntityIndex<GameEntity, uint>)context.GetEntityIndex(Contexts.MasterId)).GetEntities(value);
     }
 
     /// <summary>
     /// At most one team centre exists per faction. Null means none is registered yet.
     /// </summary>
     public static GameEntity GetEntityWithTeamCenter(this GameContext context, int faction) {
-        return ((PrimaryEntityIndex<GameEntity, int>)context.GetEntityIndex("TeamCenter")).GetEntity(faction);
+        return ((PrimaryEntityIndex<GameEntity, int>)context.GetEntityIndex(Contexts.TeamCenter)).GetEntity(faction);
     }
 }
