@@ -3,11 +3,11 @@ using UnityEngine;
 
 public class ProjectileComponent : IComponent {
     public Vector3 fromPos;
-    public float fromTimestamp;
-    public float duration;
     /// <summary>
     /// fromTimestamp uses the same clock as the now value passed to CastProjectile.
     /// </summary>
+    public float fromTimestamp;
+    public float duration;
     public float maxY;
 
     public float damage; // 伤害比率
