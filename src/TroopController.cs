@@ -172,7 +172,7 @@ public class TroopController : MonoBehaviour
         // between walk and idle.
         keepMovingEndTime = Time.time + 0.2f;
         requestedIdle = false;
-        ChildrenPlayAnim(1, true);
+        ChildrenPlayAnim(TroopActDefines.Walk, true);
     }
 
     public void OnIdleInternal()
@@ -185,7 +185,7 @@ public class TroopController : MonoBehaviour
 
         requestedIdle = false;
         // The 1.6 offset range lets idle loops start at varied times.
-        ChildrenPlayAnim(0, true, 1.6f);
+        ChildrenPlayAnim(TroopActDefines.Idle, true, 1.6f);
     }
 
     /// <summary>
@@ -195,7 +195,7 @@ public class TroopController : MonoBehaviour
     public void OnDyingInternal(TroopConfig troopConfig)
     {
         requestedIdle = false;
-        ChildrenPlayAnim(3, false);
+        ChildrenPlayAnim(TroopActDefines.Die, false);
         isDying = true;
         if (isAutoDestroyDeadBody)
         {
@@ -259,7 +259,7 @@ public class TroopController : MonoBehaviour
         // Only phases before ENDING play the attack loop and snap facing to the latest rotation.
         if (attackPhrase < AttackingComponent.AttackPhraseDefines.ENDING)
         {
-            ChildrenPlayAnim(2, true);
+            ChildrenPlayAnim(TroopActDefines.Attack, true);
             dotsRotLock.AcquireReaderLock(1000);
             try
             {

@@ -11,7 +11,7 @@ namespace Bomb.Scripts.controllers {
             var mbAnimators = GetComponentsInChildren<MBAnimator>();
             foreach (var mbAnimator in mbAnimators)
             {
-                mbAnimator.PlayAnim(0,true,0);
+                mbAnimator.PlayAnim(TroopActDefines.Idle,true,0);
                 mbAnimator.ChangeColor(Color.blue);
             }
         }
