@@ -62,9 +62,7 @@ public class ProjectileController : MonoBehaviour
         if (projectileParticle != null)
         {
             //1: 生成射弹:
-            var instance =
-                poolParticle.Spawn(projectileParticle);
-            projectileInstance = instance;
+            projectileInstance = poolParticle.Spawn(projectileParticle);
             //2:给射弹的根位置摆放位置.
             var trailRenderer = projectileInstance.GetComponent<TrailRenderer>();
             if (trailRenderer != null)

@@ -202,8 +202,7 @@ public class TroopController : MonoBehaviour
             var delay = ConfigService.DEADBODY_STILLTIME;
             DOTween.Sequence().Append(transform.DOMoveY(-1f, 2f)).AppendCallback(delegate
             {
-                var self = gameObject;
-                Destroy(self, 0.01f);
+                Destroy(gameObject, 0.01f);
             }).SetDelay(delay);
         }
         else

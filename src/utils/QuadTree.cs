@@ -150,8 +150,7 @@ namespace utils
 
         public void Insert(T entity)//插入物
         {
-            T copy = entity;
-            Rect quadBounds = ((GameEntity)(object) copy).position.GetQuadBounds();
+            Rect quadBounds = ((GameEntity)(object) entity).position.GetQuadBounds();
             if (nodes[0] != null)//检测 pRect 是否能放入子节点
             {
                 // Every listed child receives the item, as when a split hands its objects down.
@@ -162,7 +161,7 @@ namespace utils
                     int index = indexes[i];
                     if (index != -1)
                     {
-                        nodes[index].Insert(copy);
+                        nodes[index].Insert(entity);
                         inserted = true;
                     }
                 }
@@ -172,7 +171,7 @@ namespace utils
                 }
             }
             // Reached when there are no children yet or every index is -1.
-            objects.Add(copy);
+            objects.Add(entity);
             if (objects.Count > MAX_OBJECTS && level < MAX_LEVELS)
             {
                 if (nodes[0] == null)

@@ -37,10 +37,9 @@ namespace utils
         {
             swLock.AcquireWriterLock(1000);
             {
-                var such = list;
-                if (!such.Contains(val))
+                if (!list.Contains(val))
                 {
-                    such.Add(val);
+                    list.Add(val);
                 }
             }
             swLock.ReleaseWriterLock();
@@ -59,11 +58,10 @@ namespace utils
         {
             swLock.AcquireWriterLock(1000);
             {
-                var such = list;
                 // An index at or past Count is ignored instead of throwing.
-                if (such.Count > index)
+                if (list.Count > index)
                 {
-                    such.RemoveAt(index);
+                    list.RemoveAt(index);
                 }
             }
             swLock.ReleaseWriterLock();
