@@ -11,14 +11,14 @@ namespace wackyWonders.Generation
 		public static float[,] DoGenerate(int width, int height, float scale,int octave, float persistance, float lacunarity, ref System.Random rand, Vector2 preOffset)
 		{
 			// offset to another noise position
-			Vector2[] octavescalc = new Vector2[octave];
+			Vector2[] octaveOffsets = new Vector2[octave];
 			for (int i=0;i<octave;i++)
 			{
 				// Random per-octave offsets sample different regions, so the octaves are not
 				// identical copies; preOffset shifts them all.
-				float nextFloatX = (float)rand.Next(-100000,100000) + preOffset.x;
-				float nextFloatY = (float)rand.Next(-100000,100000) + preOffset.y;
-				octavescalc[i] = new Vector2(nextFloatX,nextFloatY);
+				float nextFloatX = rand.Next(-100000,100000) + preOffset.x;
+				float nextFloatY = rand.Next(-100000,100000) + preOffset.y;
+				octaveOffsets[i] = new Vector2(nextFloatX,nextFloatY);
 			}
 
 			// Sampling around the map centre makes scale zoom about the middle instead of a
@@ -41,8 +41,8 @@ namespace wackyWonders.Generation
 					for(int mIndex = 0; mIndex < octave; mIndex++)
 					{
 						// 增加octave[index]之后才有随机性，不然整体性必然一致
-						float sampleX = (i-halfWidth)/scale * frequency + octavescalc[mIndex].x;
-						float sampleY = (j-halfHeight)/scale * frequency + octavescalc[mIndex].y;
+						float sampleX = (i-halfWidth)/scale * frequency + octaveOffsets[mIndex].x;
+						float sampleY = (j-halfHeight)/scale * frequency + octaveOffsets[mIndex].y;
 						
 						// Remaps Perlin's 0..1 output to -1..1 so the octaves can cancel each
 						// other out.
