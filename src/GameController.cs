@@ -113,12 +113,12 @@ public class GameController : MonoBehaviour
         _uiService.ShowBattle();
     }
 
-    private const string c2 = "Map2";
-    private const string c3 = "Map3";
-    private const string c4 = "Map4";
+    private const string MAP2 = "Map2";
+    private const string MAP3 = "Map3";
+    private const string MAP4 = "Map4";
 
     private static readonly string[]
-        MAP_NAMES = new[] { c2, c3, c4 };
+        MAP_NAMES = new[] { MAP2, MAP3, MAP4 };
 
     private static string curMapName;
 

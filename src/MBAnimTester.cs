@@ -16,9 +16,9 @@ public class MBAnimTester : MonoBehaviour {
     void Update() {
         // PlayAnim resets the clip start time, so it is sent only on a change, not every frame.
         if (_curAnim != anim || _isLoop != isLoop) {
-            var smrs = GetComponentsInChildren<MBAnimator>();
-            foreach (var smr in smrs) {
-                smr.PlayAnim(anim, isLoop);
+            var animators = GetComponentsInChildren<MBAnimator>();
+            foreach (var animator in animators) {
+                animator.PlayAnim(anim, isLoop);
             }
 
             _curAnim = anim;

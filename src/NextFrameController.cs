@@ -9,7 +9,7 @@ public class NextFrameController : MonoBehaviour
     public static NextFrameController active;
 
     private Queue<System.Action> queue = new Queue<System.Action>();
-    private Queue<System.Action> queue2 = new Queue<System.Action>();
+    private Queue<System.Action> batch = new Queue<System.Action>();
 
     public NextFrameController()
     {
@@ -26,7 +26,7 @@ public class NextFrameController : MonoBehaviour
     {
         if (queue.Count > 0)
         {
-            queue2 = queue;
+            batch = queue;
             // A fresh queue takes actions queued while the batch runs; they wait for the next
             // frame.
             queue = new Queue<System.Action>();
@@ -35,11 +35,11 @@ public class NextFrameController : MonoBehaviour
 
     private void LateUpdate()
     {
-        if (queue2 != null)
+        if (batch != null)
         {
-            while (queue2.Count > 0)
+            while (batch.Count > 0)
             {
-                queue2.Dequeue().Invoke();
+                batch.Dequeue().Invoke();
             }
         }
     }

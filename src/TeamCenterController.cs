@@ -42,8 +42,8 @@ public class TeamCenterController : MonoBehaviour, IViewController, IPositionLis
             if (heroEntity.hasHero && !heroEntity.isDying)
             {
                 // ArmyRadius is a radius and the scale a diameter: radius 3 gives scale 6.
-                float r = _bindEntity.teamCenter.heroEntity.hero.ArmyRadius * 2;
-                armyRangeCircle.localScale = new Vector3(r, r, r);
+                float diameter = _bindEntity.teamCenter.heroEntity.hero.ArmyRadius * 2;
+                armyRangeCircle.localScale = new Vector3(diameter, diameter, diameter);
             }
         }
     }

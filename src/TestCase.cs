@@ -13,9 +13,9 @@ public class TestCase
     /// </summary>
     private static GameEntity genTestCreatureVo(float posx, float posz)
     {
-        var r = Contexts.sharedInstance.game.CreateEntity();
-        r.AddPosition(new Vector3(posx, 0, posz));
-        return r;
+        var entity = Contexts.sharedInstance.game.CreateEntity();
+        entity.AddPosition(new Vector3(posx, 0, posz));
+        return entity;
     }
 
     public static void RunTestB()
