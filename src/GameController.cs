@@ -139,7 +139,6 @@ public class GameController : MonoBehaviour
         MistShrinkSystem.Reset();
         HeroFindTargetSystem.Reset();
         GameConfig gameConfig = _configService.GameConfig;
-        Rect avaiArea = levelService.curMapAvaiArea;
         var matchVos = levelService.matchVos;
         for (var i = 0; i < matchVos.Count; i++)
         {
