@@ -4,20 +4,20 @@ using UnityEngine;
 public class CFX_AutoStopLoopedEffect : MonoBehaviour
 {
 	public float effectDuration = 2.5f;
-	private float d;
+	private float timeLeft;
 	
 	void OnEnable()
 	{
-		d = effectDuration;
+		timeLeft = effectDuration;
 	}
 	
 	void Update()
 	{
 		// Reset on every enable. At 2.5 s and 60 fps, the effect stops after about 150 frames.
-		if (d > 0)
+		if (timeLeft > 0)
 		{
-			d -= Time.deltaTime;
-			if (d <= 0)
+			timeLeft -= Time.deltaTime;
+			if (timeLeft <= 0)
 			{
 				// true also stops child particle systems.
 				GetComponent<ParticleSystem>().Stop(true);
