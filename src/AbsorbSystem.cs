@@ -22,7 +22,7 @@ public class AbsorbSystem : IExecuteSystem
         var livingTroops = _contexts.game.GetGroup(
             GameMatcher.AllOf(GameMatcher.Hero).NoneOf(GameMatcher.Dying)).GetEntities();
         // 取出场上所有野兵
-        var wildTroops = _contexts.game.GetEntitiesWithFaction(-1).ToList();
+        var wildTroops = _contexts.game.GetEntitiesWithFaction(FactionDefines.NEUTRAL).ToList();
         var levelSer = LevelService.getInstance();
         // 遍历英雄，判断是否吸收野兵
         foreach (var heroEntity in livingTroops)
@@ -41,7 +41,7 @@ public class AbsorbSystem : IExecuteSystem
                     continue;
                 }
 
-                if (wild.faction.value != -1)
+                if (wild.faction.value != FactionDefines.NEUTRAL)
                 {
                     continue;
                 }

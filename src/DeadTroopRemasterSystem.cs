@@ -102,10 +102,10 @@ public class DeadTroopRemasterSystem : ReactiveSystem<GameEntity>
             }
             else
             {
-                int neutralTroopNum = _contexts.game.GetEntitiesWithFaction(0).Count;
+                int playerTroopNum = _contexts.game.GetEntitiesWithFaction(PlayerModel.FactionPlayer).Count;
                 // Otherwise the bonus shrinks as the faction 0 count grows, e.g. 20 - 7 + 1 = 14;
                 // a result of zero or less spawns nothing.
-                spawnNum = otherHeroMaxTroopNum - neutralTroopNum+1;
+                spawnNum = otherHeroMaxTroopNum - playerTroopNum+1;
             }
             int deadTroopsCount = deadTroops.Count;
             for (int i = 0; i < spawnNum; i++)
@@ -120,7 +120,7 @@ public class DeadTroopRemasterSystem : ReactiveSystem<GameEntity>
                     respawnPosition.z = ConfigService.MAP_CENTER_Z;
                 }
                 // Unlike the normal respawn, this passes faction 0 rather than the heir's faction.
-                GameEntity newTroop = DotsUtils.SpawnTroop(deadTroop.deadTroop.TroopConfig, respawnPosition, 0, toMasterId);
+                GameEntity newTroop = DotsUtils.SpawnTroop(deadTroop.deadTroop.TroopConfig, respawnPosition, PlayerModel.FactionPlayer, toMasterId);
                 LevelService.getInstance().AddScoreWhenEatTroop(newTroop);
             }
         }

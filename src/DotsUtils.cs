@@ -102,7 +102,7 @@ public static class DotsUtils {
     /// masterId 0, or an id that no longer resolves, gives level 1, star 0 and no master buff.
     /// Faction is taken from the argument, not the master.
     /// </summary>
-    public static GameEntity SpawnTroop(TroopConfig troopConfig, Vector3 spawnPos, int faction = -1,
+    public static GameEntity SpawnTroop(TroopConfig troopConfig, Vector3 spawnPos, int faction = FactionDefines.NEUTRAL,
         uint masterId = 0) {
         int level = 1;
         byte star = 0;

@@ -46,7 +46,7 @@ public class HeroFindTargetSystem : IExecuteSystem
         );
         var allHeros = _game.GetGroup(GameMatcher.AllOf(GameMatcher.Hero).NoneOf(GameMatcher.Dying));
         
-        var neutralGroup = _game.GetEntitiesWithFaction(-1);
+        var neutralGroup = _game.GetEntitiesWithFaction(FactionDefines.NEUTRAL);
         CalcNeutralGroupNotInMist(neutralGroup);
 
         int maxFindRoundInNeutral = 5;

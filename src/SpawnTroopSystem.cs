@@ -44,7 +44,7 @@ public class SpawnTroopSystem : IExecuteSystem {
             {
                 // Only one queued summon is spawned per frame, which spreads out bursts.
                 spawnPosVec = _summonNeutrualQueue.Dequeue();
-                DotsUtils.SpawnTroop(ConfigService.getInstance().GetRandomTroopConf(), spawnPosVec, -1,0);
+                DotsUtils.SpawnTroop(ConfigService.getInstance().GetRandomTroopConf(), spawnPosVec, FactionDefines.NEUTRAL,0);
             }
             
         }
@@ -103,7 +103,7 @@ public class SpawnTroopSystem : IExecuteSystem {
             spawnPosVec.x += ThreadSafeRandom.Range(-5.0f, 5.0f);
             spawnPosVec.z += ThreadSafeRandom.Range(-5.0f, 5.0f);
             DotsUtils.SpawnTroop(ConfigService.getInstance().GameConfig.TroopsList[levelService.GetRandomSpawnIndex()],
-                spawnPosVec, -1,0);
+                spawnPosVec, FactionDefines.NEUTRAL,0);
         }
     }
 }
