@@ -62,8 +62,8 @@ public class PointUtil
 
     public static Vector2 CalcPointByDegree(float distance, float degree)
     {
-        // 0.0174532924 is pi/180. For example, distance 2 at 90 degrees gives (0,2).
-        float angle = 0.0174532924f * degree;
+        // For example, distance 2 at 90 degrees gives (0,2).
+        float angle = Mathf.Deg2Rad * degree;
         return new Vector2(Mathf.Cos(angle) * distance, Mathf.Sin(angle) * distance);
     }
 
@@ -75,8 +75,7 @@ public class PointUtil
 
     public static float CalcAngleDeg(float x0, float y0, float x1, float y1)
     {
-        float num = Mathf.Atan2(y1 - y0, x1 - x0);
-        return num * 57.29578f;
+        return Mathf.Atan2(y1 - y0, x1 - x0) * 57.29578f;
     }
 
     //求两点的直线距离

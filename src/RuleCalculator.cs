@@ -7,7 +7,7 @@ public class RuleCalculator
     public static float CalcArmyRadius(int troopNum)
     {
         // 0.5·√n + 1.5. For example, 16 troops gives 3.5. The lower bound 1 never binds for n ≥ 0.
-        return Mathf.Clamp(Mathf.Pow(troopNum, 0.5f) * 0.5f + 1.5f, 1, float.MaxValue);
+        return Mathf.Clamp(Mathf.Pow(troopNum, 0.5f) * 0.5f + 1.5f, MIN_RADIUS, float.MaxValue);
     }
 
     public static Vector3 CalcArmyCenterPos(float radius)
