@@ -92,11 +92,9 @@ public class PosDisplaceHelper
     {
         // The distance grows with the square root of troop count, e.g. 16 troops gives 4*0.5+1.5 =
         // 3.5, and it is never below 2.
-        var hero2TroopDist = Mathf.Clamp(Mathf.Pow(troopNum, 0.5f) *0.5f+INTERVAL, 2, float.MaxValue);
+        var hero2TroopDist = Mathf.Clamp(Mathf.Pow(troopNum, 0.5f) *0.5f+1.5f, 2, float.MaxValue);
         // Offset only along -y and measured beyond 2, so 16 troops gives (0,-1.5).
-        var heroOffset = new Vector2(0, -(hero2TroopDist-2));
-
-        return heroOffset;
+        return new Vector2(0, -(hero2TroopDist-2));
     }
 
     public void Update()
