@@ -19,18 +19,18 @@ public class AbsorbSystem : IExecuteSystem
     public void Execute()
     {
         // 取出场上所有非死亡英雄
-        var livingTroops = _contexts.game.GetGroup(
+        var livingHeroes = _contexts.game.GetGroup(
             GameMatcher.AllOf(GameMatcher.Hero).NoneOf(GameMatcher.Dying)).GetEntities();
         // 取出场上所有野兵
         var wildTroops = _contexts.game.GetEntitiesWithFaction(FactionDefines.NEUTRAL).ToList();
         var levelSer = LevelService.getInstance();
         // 遍历英雄，判断是否吸收野兵
-        foreach (var heroEntity in livingTroops)
+        foreach (var heroEntity in livingHeroes)
         {
             // Distance is measured from the faction's team centre, not from the hero.
-            var blue = _game.GetEntityWithTeamCenter(heroEntity.faction.value);
+            var teamCenter = _game.GetEntityWithTeamCenter(heroEntity.faction.value);
             var eatenSomething = false;
-            var center = blue.position.value;
+            var center = teamCenter.position.value;
             var armyRadius = heroEntity.hero.ArmyRadius;
             foreach (var wild in wildTroops)
             {

@@ -14,8 +14,8 @@ public class BackSwingSystem : IExecuteSystem
 
     public void Execute()
     {
-        var hits = _contexts.game.GetGroup(GameMatcher.AttackBackSwing);
-        var entities = hits.GetEntities();
+        var group = _contexts.game.GetGroup(GameMatcher.AttackBackSwing);
+        var entities = group.GetEntities();
         var now = UIService.getInstance().time;
         foreach (var entity in entities)
         {

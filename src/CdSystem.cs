@@ -14,8 +14,8 @@ public class CdSystem : IExecuteSystem
 
     public void Execute()
     {
-        var hits = _contexts.game.GetGroup(GameMatcher.AttackCd);
-        var entities = hits.GetEntities();
+        var group = _contexts.game.GetGroup(GameMatcher.AttackCd);
+        var entities = group.GetEntities();
         var now = UIService.getInstance().time;
         foreach (var entity in entities)
         {

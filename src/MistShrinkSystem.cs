@@ -30,8 +30,8 @@ public class MistShrinkSystem : IExecuteSystem
         {
             LevelService levelService = LevelService.getInstance();
             //扣除迷雾伤害
-            var allTroops = _game.GetGroup(GameMatcher.AllOf(GameMatcher.Hero).NoneOf(GameMatcher.Dying));
-            foreach (var hero in allTroops.GetEntities())
+            var livingHeroes = _game.GetGroup(GameMatcher.AllOf(GameMatcher.Hero).NoneOf(GameMatcher.Dying));
+            foreach (var hero in livingHeroes.GetEntities())
             {
                 if (levelService.IsInMist(hero.position.value))
                 {

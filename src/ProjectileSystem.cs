@@ -24,12 +24,12 @@ public class ProjectileSystem: IExecuteSystem {
     }
 
     public void Execute() {
-	    var times = _contexts.game.GetGroup(GameMatcher
+	    var projectiles = _contexts.game.GetGroup(GameMatcher
 		    .AllOf(GameMatcher.Projectile))
 		    .GetEntities();
 	    float now = UIService.getInstance().time;
 	    
-	    foreach (var pro in times) {
+	    foreach (var pro in projectiles) {
 
             if (pro.hasLockedTargetUnit)
             {
