@@ -75,9 +75,9 @@ public class HeroFindTargetSystem : IExecuteSystem
                 }
 
                 Vector3 vecFromOther = selfPos - other.position.value;
-                // This is the real distance despite the name, since it uses magnitude.
-                float distanceFromOtherSqrt = vecFromOther.magnitude;
-                if (distanceFromOtherSqrt > ConfigService.AI_ESCAPE_DETECT_DISTANCE)
+                // This is the real distance, since it uses magnitude.
+                float distanceFromOther = vecFromOther.magnitude;
+                if (distanceFromOther > ConfigService.AI_ESCAPE_DETECT_DISTANCE)
                 {
                     continue;
                 }
@@ -113,24 +113,24 @@ public class HeroFindTargetSystem : IExecuteSystem
                 if (advantage <= 0)
                 {
                     //对方不比我强 
-                    if (distanceFromOtherSqrt < closetMatchedD)
+                    if (distanceFromOther < closetMatchedD)
                     {
                         //进入攻击范围满足条件，打他
-                        closetMatchedD = distanceFromOtherSqrt;
+                        closetMatchedD = distanceFromOther;
                         closetMatched = other;
                     }
                 }
                 else
                 {
                     //对方比我强，考虑背水一战
-                    if (distanceFromOtherSqrt < ConfigService.AI_LASTSTAND_DISTANCE && h.hero.numTroops > ConfigService.AI_LASTSTAND_MIN_TROOPNUM)
+                    if (distanceFromOther < ConfigService.AI_LASTSTAND_DISTANCE && h.hero.numTroops > ConfigService.AI_LASTSTAND_MIN_TROOPNUM)
                     {
-                        closetMatchedD = distanceFromOtherSqrt;
+                        closetMatchedD = distanceFromOther;
                         closetMatched = other;
                     }
-                    else if (distanceFromOtherSqrt < h.hero.ArmyRadius && advantage <= 1)
+                    else if (distanceFromOther < h.hero.ArmyRadius && advantage <= 1)
                     {
-                        closetMatchedD = distanceFromOtherSqrt;
+                        closetMatchedD = distanceFromOther;
                         closetMatched = other;
                     }
                 }

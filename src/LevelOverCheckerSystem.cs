@@ -26,19 +26,18 @@ public class LevelOverCheckerSystem : IExecuteSystem {
             return;
         }
 
-        // Despite the name, stays true only when no living hero is player managed, which means the
-        // player has lost.
-        bool hasPlayer = true;
+        // Stays true only when no living hero is player managed, which means the player has lost.
+        bool playerDead = true;
         foreach (var hero in heroGroup)
         {
             if (hero.isPlayerManaged)
             {
                 //玩家尚存活
-                hasPlayer = false;
+                playerDead = false;
             }
         }
 
-        if (hasPlayer)
+        if (playerDead)
         {
             //玩家已死
             LevelOver(false);
