@@ -36,10 +36,10 @@ public class DashMoveSystem : IExecuteSystem
         var begin = gameEntity.dashMove.beginPos;
         var vecDiff = end - begin;
         // Normalised progress, e.g. 0.3s into a 0.6s dash gives 0.5, eased to 0.75 of the way.
-        var timeDelta = (now - gameEntity.dashMove.beginTime) / gameEntity.dashMove.duration;
+        var progress = (now - gameEntity.dashMove.beginTime) / gameEntity.dashMove.duration;
         // After the dash the unit is put on the end position and the target position is cleared
         // so normal movement does not pull the unit back.
-        if (timeDelta > 1)
+        if (progress > 1)
         {
             gameEntity.ReplacePosition(end);
             gameEntity.RemoveDashMove();
@@ -50,7 +50,7 @@ public class DashMoveSystem : IExecuteSystem
         }
         else
         {
-            var newPos = begin + vecDiff * Easing.OutQuad(timeDelta);
+            var newPos = begin + vecDiff * Easing.OutQuad(progress);
             gameEntity.ReplacePosition(newPos);
         }
     }

@@ -22,14 +22,14 @@ public class PlayerIntentSystem : IExecuteSystem
             return;
         }
 
-        Vector2 newTargetPosistionWithoutY = UIService.getInstance().playerIntendDirection;
-        if (!newTargetPosistionWithoutY.Equals(Vector2.zero))
+        Vector2 intendDirection = UIService.getInstance().playerIntendDirection;
+        if (!intendDirection.Equals(Vector2.zero))
         {
             Vector3 moveToPos = singlePlayer.position.value;
             // The 2D input y maps to world z; the offset is one input unit from the hero's current
             // position.
-            moveToPos.x += newTargetPosistionWithoutY.x;
-            moveToPos.z += newTargetPosistionWithoutY.y;
+            moveToPos.x += intendDirection.x;
+            moveToPos.z += intendDirection.y;
             singlePlayer.ReplaceTargetPosition(moveToPos);//用于处理出击中的目标丢失
 
             if (singlePlayer.hasLockedMasterTarget)

@@ -259,9 +259,9 @@ public class TroopDecideSystem : IExecuteSystem
         }
         return result;
     }
-    bool MatchAvaiSpell(SpellCasterVO obj)
+    bool MatchAvaiSpell(SpellCasterVO spell)
     {
-        return !obj.SpellConfig.IsOnlyLifeAbility && now - obj.cdBeginTime >= obj.SpellConfig.cdDuration;
+        return !spell.SpellConfig.IsOnlyLifeAbility && now - spell.cdBeginTime >= spell.SpellConfig.cdDuration;
     }
 
     void CalcPursuitTargetPos(GameEntity gameEntity, GameEntity target)

@@ -53,9 +53,9 @@ public class TroopFindTargetUnitSystem : IExecuteSystem
                 targetMasterHero = _game.GetEntityWithId(hero.lockedMasterTarget.TargetId);
             }
 
-            foreach (var terme in myTroopsEntities)
+            foreach (var troop in myTroopsEntities)
             {
-                var distance = (terme.position.value - masterPos).magnitude;
+                var distance = (troop.position.value - masterPos).magnitude;
                 // Only troops within ArmyRadius of the hero join the attack. The others regroup
                 // into formation.
                 var closeToHero = distance <= hero.hero.ArmyRadius;
@@ -64,18 +64,18 @@ public class TroopFindTargetUnitSystem : IExecuteSystem
                 //如果英雄有 锁，且士兵在英雄身边，向目标靠近
                 if (hero.hasLockedTargetUnit && targetMasterHero != null && closeToHero)
                 {
-                    AutoSplitLockTargetIfNeed(terme, myindex, targetMasterHero, targetSlaveTroops);
+                    AutoSplitLockTargetIfNeed(troop, myindex, targetMasterHero, targetSlaveTroops);
                 }
                 else
                 {
-                    if (terme.hasLockedTargetUnit)
+                    if (troop.hasLockedTargetUnit)
                     {
                         // Decrement before dropping the lock, balancing the +1 done in
                         // AutoSplitLockTargetIfNeed.
-                        DotsUtils.UpdateLockCount(terme.lockedTargetUnit.TargetId, -1);
-                        terme.RemoveLockedTargetUnit();
+                        DotsUtils.UpdateLockCount(troop.lockedTargetUnit.TargetId, -1);
+                        troop.RemoveLockedTargetUnit();
                     }
-                    AutoSplitPos(terme, myindex, masterPos, angleInRad);
+                    AutoSplitPos(troop, myindex, masterPos, angleInRad);
                 }
                 myindex++;
             }
