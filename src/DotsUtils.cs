@@ -207,8 +207,8 @@ public static class DotsUtils {
     /// </summary>
     public static void LifetimeAbility(GameEntity entity) {
         if (entity.hasSpellCaster) {
-            var len2 = entity.spellCaster.spellList.Count;
-            for (int i = 0; i < len2; i++) {
+            var spellCount = entity.spellCaster.spellList.Count;
+            for (int i = 0; i < spellCount; i++) {
                 var spell = entity.spellCaster.spellList[i];
                 var ability = spell.SpellConfig.LifeAbility;
                 if (null == ability) continue;
@@ -267,8 +267,8 @@ public static class DotsUtils {
         if (LevelService.NewbeProtectRate >= 0.01f) { // 在免伤范围内
            var receiverE = Contexts.sharedInstance.game.GetEntityWithId(receiverId);
            if (null != receiverE && receiverE.faction.value == PlayerModel.FactionPlayer) {
-               var encreaseDamage = 1f - 0.5f * LevelService.NewbeProtectRate;
-               attackCasterHitDamage *= encreaseDamage;
+               var damageScale = 1f - 0.5f * LevelService.NewbeProtectRate;
+               attackCasterHitDamage *= damageScale;
            }
         }
         // The hit is queued as its own entity rather than applied here.
@@ -349,8 +349,8 @@ public static class DotsUtils {
     /// </summary>
     public static void ClearScene() {
         // 超级安全的按 类型 来清理
-        var hp = Contexts.sharedInstance.game.GetGroup(GameMatcher.Health).GetEntities();
-        foreach (var entity in hp) {
+        var units = Contexts.sharedInstance.game.GetGroup(GameMatcher.Health).GetEntities();
+        foreach (var entity in units) {
             ClearGameEntity(entity);
         }
 
@@ -364,8 +364,8 @@ public static class DotsUtils {
             ClearGameEntity(entity);
         }
 
-        var De = Contexts.sharedInstance.game.GetGroup(GameMatcher.DeadTroopRemaster).GetEntities();
-        foreach (var entity in De) {
+        var remasters = Contexts.sharedInstance.game.GetGroup(GameMatcher.DeadTroopRemaster).GetEntities();
+        foreach (var entity in remasters) {
             Debug.Log("DotsUtils/todo 有漏的，需要清理");
             // These are destroyed directly, with no view unbinding.
             entity.Destroy();
