@@ -20,8 +20,8 @@ public class WalkSystem : IExecuteSystem
     private static GameEntity tmpTroop;
     private static float tmpSpeed;
     private static float now;
-    private const float RotationSpeed = 960f;
-    private const float RotationSpeed2 = 1200f;
+    private const float AiHeroRotationSpeed = 960f;
+    private const float UnitRotationSpeed = 1200f;
     private static float tmpSlowerRate = 0;
 
     public void Execute()
@@ -89,11 +89,11 @@ public class WalkSystem : IExecuteSystem
                 // The fraction of the remaining turn done this frame. At 960°/s and dt 0.016, a
                 // 90° turn gives about 0.17. The AI-hero value is not clamped, but Slerp clamps it
                 // to 1.
-                slerpWeight = deltaAngle == 0 ? 1.0f : Mathf.Abs(RotationSpeed * deltaTime / deltaAngle);
+                slerpWeight = deltaAngle == 0 ? 1.0f : Mathf.Abs(AiHeroRotationSpeed * deltaTime / deltaAngle);
             }
             else
             {
-                slerpWeight = deltaAngle == 0 ? 1.0f : Mathf.Clamp01(Mathf.Abs(RotationSpeed2 * deltaTime / deltaAngle));
+                slerpWeight = deltaAngle == 0 ? 1.0f : Mathf.Clamp01(Mathf.Abs(UnitRotationSpeed * deltaTime / deltaAngle));
             }
             toRot = Quaternion.Slerp(lastRot, toRot, slerpWeight);
 
