@@ -29,7 +29,6 @@ public class BuffSystem : IExecuteSystem
     public void Execute()
     {
         now = UIService.getInstance().time;
-        var elapse = now - lastExecuteTime;
 
         /*
          * 重置基础值
