@@ -235,10 +235,10 @@ public static class DotsUtils {
     private static void MasterBuffLifetime(GameEntity troop, GameEntity master) {
         if (null == master) return;
         if (master.hasMaxHpAbility) {
-            float attr = troop.healthMax.value;
-            float addOn = attr * master.maxHpAbility.conf.values[0];
-            troop.ReplaceHealth(addOn);
-            troop.ReplaceHealthMax(attr, addOn);
+            float baseHealth = troop.healthMax.value;
+            float buffedHealth = baseHealth * master.maxHpAbility.conf.values[0];
+            troop.ReplaceHealth(buffedHealth);
+            troop.ReplaceHealthMax(baseHealth, buffedHealth);
         }
     }
 

@@ -84,11 +84,11 @@ public class TroopFindTargetUnitSystem : IExecuteSystem
 
 
 
-    private void AutoSplitPos(GameEntity eachTroopEntity, int index, Vector3 targetPositionValue, float heroAngle)
+    private void AutoSplitPos(GameEntity eachTroopEntity, int index, Vector3 heroPosition, float heroAngle)
     {
         // Slot offset from the index, rotated by the hero's yaw and added to the hero's position.
         var pair = PosDisplaceHelper.getInstance().CalcSquareOffset(index);
-        var pos = targetPositionValue;
+        var pos = heroPosition;
         pos.x += PointUtil.rotateOffsetX2(pair.x, pair.y, heroAngle);
         pos.z += PointUtil.rotateOffsetY2(pair.x, pair.y, heroAngle);
 
