@@ -50,10 +50,10 @@ public class BattleRewardMediator : NTUIMediatorBase
         // single pickup.
         _mainView.GetChild("btn").asButton.onClick.AddCapture(OnPickupDouble);
         // Every battle counts toward task 2. A first place also counts toward task 3.
-        PlayerModel.getInstance().AddTaskNum(2, 1, true);
+        PlayerModel.getInstance().AddTaskNum(TaskIdDefines.FinishBattle, 1, true);
         if (grade == 1)
         {
-            PlayerModel.getInstance().AddTaskNum(3, 1, true);
+            PlayerModel.getInstance().AddTaskNum(TaskIdDefines.FirstPrize, 1, true);
         }
     }
 
@@ -66,7 +66,7 @@ public class BattleRewardMediator : NTUIMediatorBase
 
     private void OnRewardAdResult()
     {
-        PlayerModel.getInstance().AddItem(1002, earn * 2);
+        PlayerModel.getInstance().AddItem(PlayerModel.COIN_ID, earn * 2);
         HideInRoot();
         OnFinish.Dispatch();
         _mainView.Dispose();
@@ -75,7 +75,7 @@ public class BattleRewardMediator : NTUIMediatorBase
     private void OnPickup()
     {
         Debug.Log("BattleRewardMediator/38 x1");
-        PlayerModel.getInstance().AddItem(1002, earn);
+        PlayerModel.getInstance().AddItem(PlayerModel.COIN_ID, earn);
         HideInRoot();
         OnFinish.Dispatch();
         _mainView.Dispose();

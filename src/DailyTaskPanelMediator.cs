@@ -40,7 +40,7 @@ public class DailyTaskPanelMediator : NTUIMediatorBase
         PlayerModel.getInstance().RefreshDaily();
 
         List<NTCsvQuest> chestList = ConfigService.getInstance().dailyChestList;
-        int itemNum = PlayerModel.getInstance().GetItemNum(1004);
+        int itemNum = PlayerModel.getInstance().GetItemNum(PlayerModel.DAU_ID);
         // Starts at 1 so a zero threshold cannot make the bar maximum 0.
         int maxNum = 1;
         for (int i = 0; i < 3; i++)
@@ -88,7 +88,7 @@ public class DailyTaskPanelMediator : NTUIMediatorBase
         NTCsvQuest csvQuest = ConfigService.getInstance().dailyChestList[idx];
         // The chest threshold is spent from item 1004 before the reward is sent. If there is not
         // enough, nothing happens.
-        if (PlayerModel.getInstance().UseItem(1004, csvQuest.FinshNum))
+        if (PlayerModel.getInstance().UseItem(PlayerModel.DAU_ID, csvQuest.FinshNum))
         {
             PlayerModel.getInstance().SendQuestReward(csvQuest, 1);
             RefreshData();

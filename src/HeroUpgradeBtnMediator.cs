@@ -33,7 +33,7 @@ public class HeroUpgradeBtnMediator : NTUIMediatorBase
 	public void SetData(int price, bool bubbleOn)
 	{
 		// The plain upgrade always prices in item 1002, unlike SetStarup, which takes the item id.
-		priceTf.text = string.Format("<img src='ui://icons/item{0:D}' width='30' height='30'/>", 1002) + BigNumberFormat.format(price);
+		priceTf.text = string.Format("<img src='ui://icons/item{0:D}' width='30' height='30'/>", PlayerModel.COIN_ID) + BigNumberFormat.format(price);
 		bubble.visible = bubbleOn;
 		title.text = "升级";
 	}

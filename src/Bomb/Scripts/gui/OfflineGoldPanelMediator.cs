@@ -26,7 +26,7 @@ namespace Bomb.Scripts.gui
 
         private void OnPick()
         {
-            PlayerModel.getInstance().AddItem(1002, _gold);
+            PlayerModel.getInstance().AddItem(PlayerModel.COIN_ID, _gold);
             OnClose();
         }
 
@@ -38,7 +38,7 @@ namespace Bomb.Scripts.gui
         private void OnDoublePick2()
         {
             // 2倍翻倍
-            PlayerModel.getInstance().AddItem(1002, _gold * 2);
+            PlayerModel.getInstance().AddItem(PlayerModel.COIN_ID, _gold * 2);
             OnClose();
         }
 

@@ -142,7 +142,7 @@ public class SectionHeroUIMediator : NTUIMediatorBase {
     }
 
     // upgradePrice comes from the last RefreshData, so it matches the level the button displayed.
-    bool consumed = PlayerModel.getInstance().UseItem(1002, upgradePrice);
+    bool consumed = PlayerModel.getInstance().UseItem(PlayerModel.COIN_ID, upgradePrice);
     if (consumed) {
       PlayerModel.getInstance().LevelupHero();
       SfxService.UiSfx("ui_UpCharacter");
@@ -187,7 +187,7 @@ public class SectionHeroUIMediator : NTUIMediatorBase {
     SfxService.UiSfx("ui_UpCharacter");
     _hero3D.PlayEffect(ConfigService.getInstance().GameConfig.PrefabEffectHeroUpgrade, 2f);
     /* Task */
-    PlayerModel.getInstance().AddTaskNum(5, 1, true);
+    PlayerModel.getInstance().AddTaskNum(TaskIdDefines.BreakThrough, 1, true);
   }
 
   void OnClickSkill() {

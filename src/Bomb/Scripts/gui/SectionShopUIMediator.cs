@@ -52,11 +52,11 @@ public class SectionShopUIMediator : NTUIMediatorBase {
     saveVO.shopDiamondUsed++;
     saveVO.cdTimeShopDiamond = PlayerModel.CalcUpgradeCdEndTime(60.0d);
 
-    OnGetItem(1001, num);
+    OnGetItem(PlayerModel.GEM_ID, num);
     RefreshB1();
 
     /* Task */
-    PlayerModel.getInstance().AddTaskNum(6, 1, true);
+    PlayerModel.getInstance().AddTaskNum(TaskIdDefines.OpenAnyChest, 1, true);
   }
 
   void RefreshS0() {
@@ -75,11 +75,11 @@ public class SectionShopUIMediator : NTUIMediatorBase {
     saveVO.shopGold1Used++;
     saveVO.cdTimeShopGold1 = PlayerModel.CalcUpgradeCdEndTime(60.0d);
     // gold1Num is from the last RefreshS0, i.e. the amount the card displayed.
-    OnGetItem(1002, gold1Num);
+    OnGetItem(PlayerModel.COIN_ID, gold1Num);
     RefreshS0();
 
     /* Task */
-    PlayerModel.getInstance().AddTaskNum(6, 1, true);
+    PlayerModel.getInstance().AddTaskNum(TaskIdDefines.OpenAnyChest, 1, true);
   }
 
   void RefreshS1() {
@@ -94,12 +94,12 @@ public class SectionShopUIMediator : NTUIMediatorBase {
     // Each buy button carries its own [gold, gem price] list in data, so one handler serves both
     // cards.
     List<int> data = (List<int>)((GObject)context.sender).data;
-    bool consumed = PlayerModel.getInstance().UseItem(1001, data[1]);
+    bool consumed = PlayerModel.getInstance().UseItem(PlayerModel.GEM_ID, data[1]);
     if (consumed) {
-      PlayerModel.getInstance().AddItem(1002, data[0]);
+      PlayerModel.getInstance().AddItem(PlayerModel.COIN_ID, data[0]);
 
       /* Task */
-      PlayerModel.getInstance().AddTaskNum(6, 1, true);
+      PlayerModel.getInstance().AddTaskNum(TaskIdDefines.OpenAnyChest, 1, true);
       SfxService.UiSfx("ui_shopBox");
     }
   }

@@ -195,7 +195,7 @@ namespace Bomb.Scripts.gui {
         private void OnClickBattle()
         {
             // Entering a battle costs 5 of item 1003. If the player has too few, nothing happens.
-            if (PlayerModel.getInstance().UseItem(1003, 5))
+            if (PlayerModel.getInstance().UseItem(PlayerModel.STRENGTH_ID, 5))
             {
                GameController.instance.UserRequestEnterBattle(curSelMapId);
             }

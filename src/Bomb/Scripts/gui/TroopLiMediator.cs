@@ -135,7 +135,7 @@ namespace Bomb.Scripts.gui {
             
             // Item 1002 is charged upgradePrice, which is the same price RefreshData checks
             // against PlayerModel.coin.
-            var isEnough = PlayerModel.getInstance().UseItem(1002, upgradePrice);
+            var isEnough = PlayerModel.getInstance().UseItem(PlayerModel.COIN_ID, upgradePrice);
             if (isEnough)
             {
                 PlayerModel.getInstance().LevelupTroop(troopIndex);
@@ -186,7 +186,7 @@ namespace Bomb.Scripts.gui {
             RefreshData();
 
             // Counts one step toward daily task 5.
-            PlayerModel.getInstance().AddTaskNum(5, 1, true);
+            PlayerModel.getInstance().AddTaskNum(TaskIdDefines.BreakThrough, 1, true);
         }
 
         public void SetTroop(TroopConfig troopConfig)
