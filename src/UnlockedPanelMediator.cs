@@ -64,19 +64,19 @@ public class UnlockedPanelMediator : NTUIMediatorBase
         // one.
         if (newRank == configService.GetCoef("Unlocker_ShopUi").param1)
         {
-            recentUnlocked = 1;
+            recentUnlocked = TYPE_SHOP;
         }
         else if (newRank == configService.GetCoef("Unlocker_HeroUi").param1)
         {
-            recentUnlocked = 2;
+            recentUnlocked = TYPE_HERO;
         }
         else if (newRank == configService.GetCoef("Unlocker_SoldierUi").param1)
         {
-            recentUnlocked = 3;
+            recentUnlocked = TYPE_TROOP;
         }
         else if (newRank == configService.GetCoef("Unlocker_SkillUi").param1)
         {
-            recentUnlocked = 4;
+            recentUnlocked = TYPE_SKILL;
         }
         else
         {

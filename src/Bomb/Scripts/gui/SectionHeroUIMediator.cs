@@ -114,7 +114,7 @@ public class SectionHeroUIMediator : NTUIMediatorBase {
         NTCsvSkill starSkill = conf.GetHeroSkill(_nextHeroStar - 1);
 
         StarupPanelUIMediator starup =
-            new StarupPanelUIMediator("starup", heroWizard.name, heroWizard.name, curHeroStar, _nextHeroStar, curPower, nextPower, picStr, starSkill);
+            new StarupPanelUIMediator(StarupPanelUIMediator.MODE_STARUP, heroWizard.name, heroWizard.name, curHeroStar, _nextHeroStar, curPower, nextPower, picStr, starSkill);
 
         starup.ShowInRoot();
 
@@ -177,7 +177,7 @@ public class SectionHeroUIMediator : NTUIMediatorBase {
     string picStr = "ui://icons/wizard" + heroWizard.type;
 
     StarupPanelUIMediator starup =
-        new StarupPanelUIMediator("breakthrough", heroWizard.name, heroWizardNext.name, curHeroStar, curHeroStar, curPower, nextPower, picStr, null);
+        new StarupPanelUIMediator(StarupPanelUIMediator.MODE_BREAK, heroWizard.name, heroWizardNext.name, curHeroStar, curHeroStar, curPower, nextPower, picStr, null);
 
     starup.ShowInRoot();
 

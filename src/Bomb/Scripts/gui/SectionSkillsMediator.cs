@@ -71,7 +71,7 @@ public class SectionSkillsMediator : NTUIMediatorBase {
   private void OnUse(int skillIndex) {
     _curDragSkillIndex = skillIndex;
 
-    _selectedSkill.SetMode(2);
+    _selectedSkill.SetMode(SkillLiMediator.MODE_ON_SHELF);
     _selectedSkill.SetSkillVO(skillIndex);
 
     _stateControl.SetSelectedIndex(STATE_REPLACE);
@@ -162,7 +162,7 @@ public class SectionSkillsMediator : NTUIMediatorBase {
       foreach (int skillIndex in _saveVO.playerUsingSkills) {
         SkillLiMediator liMediator = Spawn();
         shelf.AddChild(liMediator.ui);
-        liMediator.SetMode(2);
+        liMediator.SetMode(SkillLiMediator.MODE_ON_SHELF);
         liMediator.Glow = false;
         liMediator.SetSkillVO(skillIndex);
 
@@ -178,7 +178,7 @@ public class SectionSkillsMediator : NTUIMediatorBase {
         SkillLiMediator liMediator = Spawn();
         shelf.AddChild(liMediator.ui);
         liMediator.Glow = false;
-        liMediator.SetMode(1);
+        liMediator.SetMode(SkillLiMediator.MODE_EMPTY);
         liMediator.SetSkillVO(-1);
       }
 
@@ -186,7 +186,7 @@ public class SectionSkillsMediator : NTUIMediatorBase {
         if (!_saveVO.playerUsingSkills.Contains(i)) {
           SkillLiMediator liMediator = Spawn();
           myList.AddChild(liMediator.ui);
-          liMediator.SetMode(0);
+          liMediator.SetMode(SkillLiMediator.MODE_CAN_USE);
           liMediator.SetSkillVO(i);
 
           if (_effectSkillIndex == i) {

@@ -142,7 +142,7 @@ namespace Bomb.Scripts.gui {
             playerNameTf.text = saveVO.playerNickname;
             // 0..5 filled stars from progress. For example, exp 30 of 100 gives 30*5/100 = 1. A
             // star is grayed when its index is at or above that count, so exp 0 lights none.
-            int rankStarNum = (saveVO.exp * 5 / curRank.exp);
+            int rankStarNum = (saveVO.exp * DWStarMax / curRank.exp);
             for (int i = 0; i < DWStarMax; i++)
             {
                 dwStars[i].grayed = rankStarNum <= i;

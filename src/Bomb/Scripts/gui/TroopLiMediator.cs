@@ -95,7 +95,7 @@ namespace Bomb.Scripts.gui {
                         string iconUrl = "ui://icons/wizard" + curWizard.type;
 
                         var skill = configService.GetTroopSkill(troopIndex);
-                        new StarupPanelUIMediator("starup", curWizard.name, curWizard.name, star, nextStar, curFightPower, nextStarFightPower, iconUrl, skill).ShowInRoot();
+                        new StarupPanelUIMediator(StarupPanelUIMediator.MODE_STARUP, curWizard.name, curWizard.name, star, nextStar, curFightPower, nextStarFightPower, iconUrl, skill).ShowInRoot();
 
                         // The panel is built before StarupTroop and RefreshData, so it captures
                         // the old star and old power. Moving these calls earlier would show
@@ -179,7 +179,7 @@ namespace Bomb.Scripts.gui {
             uint curPower = curFightPower;
             uint nextPower = nextLvFightPower;
             string iconUrl = "ui://icons/wizard" + curWizard.type;
-            new StarupPanelUIMediator("breakthrough", curWizard.name, nextWizard.name, star, star, curPower, nextPower,
+            new StarupPanelUIMediator(StarupPanelUIMediator.MODE_BREAK, curWizard.name, nextWizard.name, star, star, curPower, nextPower,
                 iconUrl, null).ShowInRoot();
 
             PlayerModel.getInstance().LevelupTroop(troopIndex);
