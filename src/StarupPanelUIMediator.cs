@@ -64,6 +64,6 @@ public class StarupPanelUIMediator : NTUIMediatorBase
 		// Name and star text share the star's colour.
 		nameTf.color = starTf.color = cfgSvc.GetStarColor(star);
 		GTextField fightPowerTf = card.GetChild("fightPowerTf").asTextField;
-		fightPowerTf.text = BigNumberFormat.format((float)fightpower);
+		fightPowerTf.text = BigNumberFormat.format(fightpower);
 	}
 }

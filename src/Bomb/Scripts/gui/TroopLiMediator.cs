@@ -269,7 +269,7 @@ namespace Bomb.Scripts.gui {
             // The uint subtraction assumes the next-level power is at least the current power. If
             // it is smaller, the value wraps to a huge number.
             uint addPower = nextLvFightPower - curFightPower;
-            fightPowerTf.text = BigNumberFormat.format((float)curFightPower) + " <font color='#00ff00'>+" + addPower + "</font>";
+            fightPowerTf.text = BigNumberFormat.format(curFightPower) + " <font color='#00ff00'>+" + addPower + "</font>";
                 
             NTCsvSkill skill = configService.GetTroopSkill(troopIndex);
             // Only the first skill's RequireStar decides whether the lock tag is shown.
