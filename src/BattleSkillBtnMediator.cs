@@ -61,9 +61,9 @@ public class BattleSkillBtnMediator : NTUIMediatorBase
         // Fill = elapsed / cdDuration, clamped to 0–1. For example, 3 s into a 10 s cooldown gives
         // 0.3, with 7.0 shown.
         float normalizedTime = Mathf.Clamp01((t - _vo.cdBeginTime) / _vo.SpellConfig.cdDuration);
-        float ttr = _vo.cdBeginTime + _vo.SpellConfig.cdDuration - t;
+        float timeLeft = _vo.cdBeginTime + _vo.SpellConfig.cdDuration - t;
         _cd.fillAmount = normalizedTime;
-        tf.text = ttr.ToString("F1");
+        tf.text = timeLeft.ToString("F1");
         if (normalizedTime < 1)
         {
             tf.visible = _cd.visible = true;

@@ -29,14 +29,14 @@ public class GUI3DHelper
 
     public static UI3DTroopController MakeGUI3D(HeroConfig heroConfig, GGraph placer)
     {
-        var obj = UnityEngine.Object.Instantiate(heroConfig.ui3DPrefab);
+        var model = UnityEngine.Object.Instantiate(heroConfig.ui3DPrefab);
         // Pushed to z=1000 and scaled by 300 so the model renders at UI pixel scale in front of
         // the stage camera.
-        obj.transform.localPosition = new Vector3(0, 0, 1000);
-        obj.transform.localScale = new Vector3(300, 300, 300);
+        model.transform.localPosition = new Vector3(0, 0, 1000);
+        model.transform.localScale = new Vector3(300, 300, 300);
 
-        var wrapper = new GoWrapper(obj);
-        var controller = obj.GetComponent<UI3DTroopController>();
+        var wrapper = new GoWrapper(model);
+        var controller = model.GetComponent<UI3DTroopController>();
         controller.wrapper = wrapper;
 
         // The graph takes the wrapper as its native content, replacing whatever it held before.
@@ -60,11 +60,11 @@ public class GUI3DHelper
 
     public static GoWrapper MakeGUIEffect(GGraph placer, GameObject prefabEffect, float scale)
     {
-        var obj = UnityEngine.Object.Instantiate(prefabEffect);
-        obj.transform.localPosition = new Vector3(0, 0, 1000);
-        obj.transform.localScale = new Vector3(scale, scale, scale);
+        var effect = UnityEngine.Object.Instantiate(prefabEffect);
+        effect.transform.localPosition = new Vector3(0, 0, 1000);
+        effect.transform.localScale = new Vector3(scale, scale, scale);
 
-        var wrapper = new GoWrapper(obj);
+        var wrapper = new GoWrapper(effect);
         placer.SetNativeObject(wrapper);
 
         return wrapper;
@@ -72,13 +72,13 @@ public class GUI3DHelper
 
     public GUI3DHelper PutGUI3D(HeroConfig heroConfig)
     {
-        var obj = UnityEngine.Object.Instantiate(heroConfig.ui3DPrefab);
-        obj.transform.localPosition = new Vector3(0, 0, 1000);
-        obj.transform.localScale = new Vector3(300, 300, 300);
+        var model = UnityEngine.Object.Instantiate(heroConfig.ui3DPrefab);
+        model.transform.localPosition = new Vector3(0, 0, 1000);
+        model.transform.localScale = new Vector3(300, 300, 300);
 
-        var wrapper = new GoWrapper(obj);
+        var wrapper = new GoWrapper(model);
         _hero3DPlacer.SetNativeObject(wrapper);
-        _hero3D = obj.transform;
+        _hero3D = model.transform;
         
         // Returns this so calls can be chained; the created object is kept in _hero3D for Dispose.
         return this;

@@ -76,7 +76,7 @@ public class SkillLiMediator : NTUIMediatorBase
 		
 		// The skill is locked while the player's rank id is below the unlocking rank id.
 		bool locked = rank < csv.rankUnlocker;
-		bool yamete = saveVO.playerSkills.Contains(skillIndex);
+		bool owned = saveVO.playerSkills.Contains(skillIndex);
 
         bool onShelf = saveVO.playerUsingSkills.Contains(skillIndex);
 		
@@ -89,7 +89,7 @@ public class SkillLiMediator : NTUIMediatorBase
 			_btn.enabled = false;
 		} else {
 			_btn.enabled = true;
-			if (yamete)
+			if (owned)
 			{
 				_btn.title = "使用";
 				// onClick.Set replaces the old handler, so switching between use and buy leaves

@@ -28,8 +28,7 @@ public class StarupPanelUIMediator : NTUIMediatorBase
         _state.SetSelectedPage(mode);
 		if (skillCsv != null)
 		{
-			string skillDefined = skillCsv.nameSkill + ":" + skillCsv.escSkill;
-            _skillTf.text = skillDefined;
+            _skillTf.text = skillCsv.nameSkill + ":" + skillCsv.escSkill;
 		} else {
 			_skillTf.text = "";
 		}
@@ -55,12 +54,12 @@ public class StarupPanelUIMediator : NTUIMediatorBase
 	public void DecorateCard(GComponent card, string name, string iconUrl, byte star, uint fightpower)
 	{
 		ConfigService cfgSvc = ConfigService.getInstance();
-		string starDefined = cfgSvc.GetStarString(star);
+		string starText = cfgSvc.GetStarString(star);
 		card.GetChild("icon").asLoader.url = iconUrl;
 		GTextField nameTf = card.GetChild("nameTf").asTextField;
 		nameTf.text = name;
 		GTextField starTf = card.GetChild("starTf").asTextField;
-		starTf.text = starDefined;
+		starTf.text = starText;
 		// Name and star text share the star's colour.
 		nameTf.color = starTf.color = cfgSvc.GetStarColor(star);
 		GTextField fightPowerTf = card.GetChild("fightPowerTf").asTextField;

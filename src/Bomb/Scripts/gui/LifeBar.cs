@@ -57,8 +57,8 @@ namespace Bomb.Scripts.gui
                 pos.y += _troopController.height * _troopController.CalcSelfScale();
                 // A negative z means the head is behind the camera. The bar is then parked just
                 // below the screen instead of being shown mirrored.
-                Vector3 worldRealLeftBottom = Camera.main.WorldToScreenPoint(pos);
-                if (worldRealLeftBottom.z < 0)
+                Vector3 screenPos = Camera.main.WorldToScreenPoint(pos);
+                if (screenPos.z < 0)
                 {
                     transform.position = new Vector3(0, -10, 0);
                     transform.localScale = Vector3.one;
@@ -68,9 +68,9 @@ namespace Bomb.Scripts.gui
                 {
                     // Scales inversely with distance, so at 60 units away the scale is 1 and at
                     // 120 units it is 0.5.
-                    float llScale = 60 / (pos - Camera.main.transform.position).magnitude;
-                    transform.position = worldRealLeftBottom;
-                    transform.localScale = new Vector3(llScale, llScale);
+                    float scale = 60 / (pos - Camera.main.transform.position).magnitude;
+                    transform.position = screenPos;
+                    transform.localScale = new Vector3(scale, scale);
                 }
             }
             if(Green != null){

@@ -91,42 +91,42 @@ namespace Bomb.Scripts.gui
             AdService.ShowRewardedAd(PlayerModel.getInstance().strengthHelper.AddStrByAd);
         }
 
-        private void OnGem(int obj)
+        private void OnGem(int gem)
         {
-            num3.GetChild("tf").text =BigNumberFormat.format(obj);
+            num3.GetChild("tf").text =BigNumberFormat.format(gem);
             
             // The fly animation plays only on an increase, and spending is shown silently. The
             // stored value is updated afterward so the next change compares against it.
-            if (playAnim && obj>num3Val)
+            if (playAnim && gem>num3Val)
             {
                 CoinFlyAnim.MakeFly(num3.GetChild("icon").asLoader,"ui_GetGem");
             }
             
-            num3Val = obj;
+            num3Val = gem;
         }
 
-        private void OnSth(int obj)
+        private void OnSth(int strength)
         {
-            num1.GetChild("tf").text = BigNumberFormat.format(obj);
+            num1.GetChild("tf").text = BigNumberFormat.format(strength);
             
-            if (playAnim && obj > num1Val)
+            if (playAnim && strength > num1Val)
             {
                 CoinFlyAnim.MakeFly(num1.GetChild("icon").asLoader,"ui_GetStrength");
             }
             
-            num1Val = obj;
+            num1Val = strength;
         }
 
-        private void OnCoin(int obj)
+        private void OnCoin(int coin)
         {
-            num2.GetChild("tf").text = BigNumberFormat.format(obj);
+            num2.GetChild("tf").text = BigNumberFormat.format(coin);
             
-            if (playAnim && obj > num2Val)
+            if (playAnim && coin > num2Val)
             {
                 CoinFlyAnim.MakeFly(num2.GetChild("icon").asLoader,"ui_GetCoin");
             }
             
-            num2Val = obj;
+            num2Val = coin;
         }
     }
 }

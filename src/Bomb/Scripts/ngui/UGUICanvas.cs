@@ -24,11 +24,11 @@ namespace Bomb.Scripts.ngui
             lifeBarComponent.BindTroop(troopController);
             return lifeBarComponent;
         }
-        public Bomb.Scripts.ugui.HeroBar CreateHeroBar(HeroController troopController)
+        public Bomb.Scripts.ugui.HeroBar CreateHeroBar(HeroController heroController)
         {
-            var lifeBarComponent = Instantiate(HeroBarPrefab, LifeBars).GetComponent<Bomb.Scripts.ugui.HeroBar>();
-            lifeBarComponent.BindTroop(troopController);
-            return lifeBarComponent;
+            var heroBarComponent = Instantiate(HeroBarPrefab, LifeBars).GetComponent<Bomb.Scripts.ugui.HeroBar>();
+            heroBarComponent.BindTroop(heroController);
+            return heroBarComponent;
         }
     }
 }
