@@ -5,9 +5,9 @@ namespace Bomb.Scripts.gui
 {
     public class TopBarUIMediator : NTUIMediatorBase
     {
-        private GComponent num1;
-        private GComponent num2;
-        private GComponent num3;
+        private GComponent strengthBox;
+        private GComponent coinBox;
+        private GComponent gemBox;
 
         private GTextField timeTf;
         
@@ -20,17 +20,17 @@ namespace Bomb.Scripts.gui
         /// </summary>
         private bool playAnim; // 用于开始第一次同步属性时不播放动画而是立刻显示
         
-        private int num2Val; // 金币数量应该是一个int
-        private int num1Val; // 体力值应该是一个int
-        private int num3Val; // 钻石数量应该是一个int
+        private int coinVal; // 金币数量应该是一个int
+        private int strengthVal; // 体力值应该是一个int
+        private int gemVal; // 钻石数量应该是一个int
 
         public TopBarUIMediator(GComponent inputUI):base(inputUI)
         {
             settingsBtn = _mainView.GetChild("settingsBtn").asButton;
             
-            num1 = _mainView.GetChild("n5").asCom;
-            num2 = _mainView.GetChild("n7").asCom;
-            num3 = _mainView.GetChild("n8").asCom;
+            strengthBox = _mainView.GetChild("n5").asCom;
+            coinBox = _mainView.GetChild("n7").asCom;
+            gemBox = _mainView.GetChild("n8").asCom;
             
             timeTf = _mainView.GetChild("timeTf").asTextField;
             
@@ -44,7 +44,7 @@ namespace Bomb.Scripts.gui
             playerModel.OnStrengthChanged.AddListener(OnSth);
             playerModel.OnGemChanged.AddListener(OnGem);
 
-            num1.onClick.Set(OnClickStr);
+            strengthBox.onClick.Set(OnClickStr);
             settingsBtn.onClick.Set(OnClickSettings);
 
             playAnim = true;
@@ -58,7 +58,7 @@ namespace Bomb.Scripts.gui
         private void Update()
         {
             StrengthHelper helper = PlayerModel.getInstance().strengthHelper;
-            if (num1Val >= helper.strengthMax)
+            if (strengthVal >= helper.strengthMax)
             {
                 timeTf.text = "";    
             }
@@ -93,40 +93,40 @@ namespace Bomb.Scripts.gui
 
         private void OnGem(int gem)
         {
-            num3.GetChild("tf").text =BigNumberFormat.format(gem);
+            gemBox.GetChild("tf").text =BigNumberFormat.format(gem);
             
             // The fly animation plays only on an increase, and spending is shown silently. The
             // stored value is updated afterward so the next change compares against it.
-            if (playAnim && gem>num3Val)
+            if (playAnim && gem>gemVal)
             {
-                CoinFlyAnim.MakeFly(num3.GetChild("icon").asLoader,"ui_GetGem");
+                CoinFlyAnim.MakeFly(gemBox.GetChild("icon").asLoader,"ui_GetGem");
             }
             
-            num3Val = gem;
+            gemVal = gem;
         }
 
         private void OnSth(int strength)
         {
-            num1.GetChild("tf").text = BigNumberFormat.format(strength);
+            strengthBox.GetChild("tf").text = BigNumberFormat.format(strength);
             
-            if (playAnim && strength > num1Val)
+            if (playAnim && strength > strengthVal)
             {
-                CoinFlyAnim.MakeFly(num1.GetChild("icon").asLoader,"ui_GetStrength");
+                CoinFlyAnim.MakeFly(strengthBox.GetChild("icon").asLoader,"ui_GetStrength");
             }
             
-            num1Val = strength;
+            strengthVal = strength;
         }
 
         private void OnCoin(int coin)
         {
-            num2.GetChild("tf").text = BigNumberFormat.format(coin);
+            coinBox.GetChild("tf").text = BigNumberFormat.format(coin);
             
-            if (playAnim && coin > num2Val)
+            if (playAnim && coin > coinVal)
             {
-                CoinFlyAnim.MakeFly(num2.GetChild("icon").asLoader,"ui_GetCoin");
+                CoinFlyAnim.MakeFly(coinBox.GetChild("icon").asLoader,"ui_GetCoin");
             }
             
-            num2Val = coin;
+            coinVal = coin;
         }
     }
 }
