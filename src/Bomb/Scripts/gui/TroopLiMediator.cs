@@ -173,9 +173,9 @@ namespace Bomb.Scripts.gui {
         {
             PlayerModel.getInstance().SetCdBreakthroughTimeTroop(troopIndex, PlayerModel.CalcUpgradeCdEndTime(0));
             
-            ConfigService c = ConfigService.getInstance();
-            NTCsvWizard curWizard = c.GetWizardByLevel(troopIndex, lv);
-            NTCsvWizard nextWizard = c.GetWizardByLevel(troopIndex, nextLv);
+            ConfigService configService = ConfigService.getInstance();
+            NTCsvWizard curWizard = configService.GetWizardByLevel(troopIndex, lv);
+            NTCsvWizard nextWizard = configService.GetWizardByLevel(troopIndex, nextLv);
             uint curPower = curFightPower;
             uint nextPower = nextLvFightPower;
             string iconUrl = "ui://icons/wizard" + curWizard.type;
