@@ -57,7 +57,7 @@ public class PlayerModel
 
             _saveVO.playerNickname = "我";
             _saveVO.rankId = 1001;
-            _saveVO.highestMapId = 1001;
+            _saveVO.highestMapId = ConfigService.DEFAULT_FIRST_MAPID;
 
             int coinInit = cs.GetCoef("Role_Glod").param1;
             SetItem(COIN_ID, coinInit);
@@ -326,17 +326,17 @@ public class PlayerModel
     {
         // Daily tasks 1..6 and 201..203 are reset. Task 1 counts as already done, because this
         // reset runs when the game is opened.
-        for(int i=1; i<=6; i++) {
+        for(int i=TaskIdDefines.LoginToday; i<=TaskIdDefines.OpenAnyChest; i++) {
             SaveVO.TaskRawData taskData = GetTask(i);
             taskData.num = 0;
             taskData.picked = false;
         }
         // 登录游戏
-        SaveVO.TaskRawData loginTask = GetTask(1);
+        SaveVO.TaskRawData loginTask = GetTask(TaskIdDefines.LoginToday);
         loginTask.num = 1;
         loginTask.picked = false;
 
-        for(int i=201; i<=203; i++) {
+        for(int i=TaskIdDefines.DauChestBegin; i<=TaskIdDefines.DauChestMax; i++) {
             SaveVO.TaskRawData taskData = GetTask(i);
             taskData.num = 0;
             taskData.picked = false;

@@ -37,7 +37,7 @@ public class SaveVO
     public string playerNickname = "我";
     public int exp = 0;
     public int rankId =1001;
-    public int highestMapId = 1001;
+    public int highestMapId = ConfigService.DEFAULT_FIRST_MAPID;
     public List<ItemRawData> playerItems = new List<ItemRawData>();
 
     /// <summary>

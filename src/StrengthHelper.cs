@@ -64,7 +64,7 @@ public class StrengthHelper
     
     private void AddStrength(int num)
     {
-        var currNum = PlayerModel.getInstance().GetItemNum(1003);
+        var currNum = PlayerModel.getInstance().GetItemNum(PlayerModel.STRENGTH_ID);
 
         // Stock already above max, for example from other sources, is left untouched rather than
         // cut down.
@@ -79,7 +79,7 @@ public class StrengthHelper
             currNum = _strengthMax;
         }
         
-        PlayerModel.getInstance().SetItem(1003, currNum);
+        PlayerModel.getInstance().SetItem(PlayerModel.STRENGTH_ID, currNum);
 
         // Ad rewards also go through this notification, since num>0 does not tell the sources
         // apart.
