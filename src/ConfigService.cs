@@ -552,12 +552,12 @@ public class ConfigService
         foreach (NTCsvQuest quest in _csvConfig.questList)
         {
             // Quest types: 1 daily task, 2 login, 3 chest; other types are ignored.
-            if(quest.Type == 1) {
+            if(quest.Type == QuestTypeDefines.DailyTask) {
                 _dailyTaskList.Add(quest);
-            }else if(quest.Type == 3) {
+            }else if(quest.Type == QuestTypeDefines.DailyChest) {
                 Debug.Log("ConfigService/585csvQuest=" + quest.questId+","+quest.FinshNum);
                 _dailyChestList.Add(quest);
-            }else if(quest.Type == 2) {
+            }else if(quest.Type == QuestTypeDefines.DailyLogin) {
                 _dailyLoginList.Add(quest);
             }
         }
