@@ -439,7 +439,7 @@ public class ConfigService
     public NTCsvSkill GetPlayerSkill(int idx, int techLv = 1)
     {
         // Skill key example: index 2, tech level 3 gives (1001+2)*100+3 = 100303.
-        int key = (DEFAULT_FIRST_MAPID + idx) * 100 + techLv;
+        int key = (1001 + idx) * 100 + techLv;
         if (_skillDic.ContainsKey(key)) { return _skillDic[key]; }
         return null;
     }
