@@ -149,12 +149,12 @@ public class LevelService
             totalAutoSpawnPower += p;
         }
 
-        float outVar = 0f;
+        float accWeight = 0f;
         foreach (int p in list)
         {
             float asp = p / totalAutoSpawnPower;
-            outVar += asp;
-            weightForTroopIdx.Add(outVar);
+            accWeight += asp;
+            weightForTroopIdx.Add(accWeight);
         }
         return weightForTroopIdx;
     }
@@ -277,21 +277,20 @@ public class LevelService
     }
     /// <summary>
     /// Grade is 1 plus the number of scores above the player's; ties do not lower the grade. Reward
-    /// is the grade's coefficient times the highest score, so a losing player is paid against the
-    /// winner's score.
+    /// is the grade's coefficient times the player's own score.
     /// </summary>
     void CalcPlayerEarn()
     {
         playerGrade = 1;
-        float max = scores[0];
+        float playerScore = scores[0];
         foreach (float f in scores)
         {
-            if (f > max) { playerGrade++; }
+            if (f > playerScore) { playerGrade++; }
         }
 
-        NTCsvCoef healCoef = ConfigService.getInstance().GetCoef("GameOver_Reward");
-        float param = (playerGrade == 1) ? healCoef.param1 : healCoef.param2;
-        playerEarn = Mathf.RoundToInt(param * max);
+        NTCsvCoef rewardCoef = ConfigService.getInstance().GetCoef("GameOver_Reward");
+        float param = (playerGrade == 1) ? rewardCoef.param1 : rewardCoef.param2;
+        playerEarn = Mathf.RoundToInt(param * playerScore);
     }
 
     float[,] perlinNoise;
