@@ -67,16 +67,16 @@ public class NTCsvMap
 
     public List<byte> CalcAiTroopStars()
     {
-        var aiTroopLevels = new List<byte>(TroopNums);
+        var aiTroopStarList = new List<byte>(TroopNums);
 
         var troopStar = (byte)ThreadSafeRandom.Range(aiTroopStars[0], aiTroopStars[1]);
         
         for (var i = 0; i < TroopNums; ++i)
         {
-            aiTroopLevels.Add(troopStar);
+            aiTroopStarList.Add(troopStar);
         }
 
-        return aiTroopLevels;
+        return aiTroopStarList;
     }
     public byte CalcAiHeroStar()
     {
