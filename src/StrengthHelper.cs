@@ -22,12 +22,12 @@ public class StrengthHelper
     /// The coefficient columns are mapped as: param2 max, param3 amount per tick, param4 seconds
     /// per tick, param5[0] amount per ad.
     /// </summary>
-    public StrengthHelper(NTCsvCoef getCoef, double seconds)
+    public StrengthHelper(NTCsvCoef strengthCoef, double seconds)
     {
-        _strengthMax = getCoef.param2;
-        _secondsInterval = getCoef.param4;
-        _strengthByTime = getCoef.param3;
-        _strengthByAd = getCoef.param5[0];
+        _strengthMax = strengthCoef.param2;
+        _secondsInterval = strengthCoef.param4;
+        _strengthByTime = strengthCoef.param3;
+        _strengthByAd = strengthCoef.param5[0];
         
         _lastTickTime = UIService.getInstance().time;
         

@@ -68,9 +68,9 @@ public class UIService
     return _canvas.CreateLifeBar(troopController);
   }
 
-  public Bomb.Scripts.ugui.HeroBar CreateHeroBar(HeroController troopController)
+  public Bomb.Scripts.ugui.HeroBar CreateHeroBar(HeroController heroController)
   {
-    return _canvas.CreateHeroBar(troopController);
+    return _canvas.CreateHeroBar(heroController);
   }
 
   public void PrepareFairyGUI()
@@ -171,11 +171,11 @@ public class UIService
   {
     if (needShowOfflineGold)
     {
-      string minOut;
-      int goldCount = PlayerModel.getInstance().CalcOfflineGold(out minOut);
+      string durationStr;
+      int goldCount = PlayerModel.getInstance().CalcOfflineGold(out durationStr);
       if (goldCount > 0)
       {
-        new OfflineGoldPanelMediator(minOut, goldCount).ShowInRoot();
+        new OfflineGoldPanelMediator(durationStr, goldCount).ShowInRoot();
       }
 
       // The flag is cleared even when goldCount is 0, so each request is handled at most once.
