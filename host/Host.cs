@@ -111,41 +111,41 @@ public static class Host
         }
     }
 
-    private static string Run(string[] w)
+    private static string Run(string[] words)
     {
-        switch (w[0] + "/" + w.Length)
+        switch (words[0] + "/" + words.Length)
         {
             case "wait/2":
-                for (int n = (int)Math.Round(Number(w[1]) / FrameTime); n > 0 && !Application.quitRequested; n--)
+                for (int n = (int)Math.Round(Number(words[1]) / FrameTime); n > 0 && !Application.quitRequested; n--)
                 {
                     Frame();
                 }
-                return "waited " + w[1] + "s";
+                return "waited " + words[1] + "s";
             case "click/2":
-                UITree.Click(Find(w[1]));
+                UITree.Click(Find(words[1]));
                 Frame();
-                return "clicked " + w[1];
+                return "clicked " + words[1];
             case "scroll/3":
-                UITree.Scroll(Find(w[1]), (int)Number(w[2]));
+                UITree.Scroll(Find(words[1]), (int)Number(words[2]));
                 Frame();
-                return "scrolled " + w[1] + " to page " + w[2];
+                return "scrolled " + words[1] + " to page " + words[2];
             case "key/2":
                 KeyCode key;
-                if (!Enum.TryParse(w[1], true, out key) || !Enum.IsDefined(typeof(KeyCode), key))
+                if (!Enum.TryParse(words[1], true, out key) || !Enum.IsDefined(typeof(KeyCode), key))
                 {
-                    throw new ArgumentException("unknown key " + w[1]);
+                    throw new ArgumentException("unknown key " + words[1]);
                 }
                 Input.PressKey(key);
                 Frame();
                 return "pressed " + key;
             case "touch/4":
-                Touch(w[1], new Vector2(Number(w[2]), Number(w[3])));
-                return "touch " + w[1] + " " + w[2] + " " + w[3];
+                Touch(words[1], new Vector2(Number(words[2]), Number(words[3])));
+                return "touch " + words[1] + " " + words[2] + " " + words[3];
             case "pause/1":
             case "resume/1":
-                _paused = w[0] == "pause";
+                _paused = words[0] == "pause";
                 PlayerLoop.Broadcast("OnApplicationPause", _paused);
-                return w[0] == "pause" ? "paused" : "resumed";
+                return words[0] == "pause" ? "paused" : "resumed";
             case "ui/1":
                 return UITree.Dump().TrimEnd();
             case "scene/1":
@@ -162,7 +162,7 @@ public static class Host
                 _quit = true;
                 return "bye";
         }
-        throw new ArgumentException("unknown command: " + string.Join(" ", w));
+        throw new ArgumentException("unknown command: " + string.Join(" ", words));
     }
 
     /// <summary>
