@@ -116,7 +116,7 @@ public static class DotsUtils {
             level = mGameEntity.heroMatch.value.troopLvs[troopConfig.troopIndex];
             star = mGameEntity.heroMatch.value.troopStars[troopConfig.troopIndex];
             if (mGameEntity.isPlayerManaged) {
-                PlayerModel.getInstance().AddTaskNum(4, 1, true);
+                PlayerModel.getInstance().AddTaskNum(TaskIdDefines.RecruiteSlaves, 1, true);
             }
         }
 
@@ -197,7 +197,7 @@ public static class DotsUtils {
         
 
         if (master.isPlayerManaged) {
-            PlayerModel.getInstance().AddTaskNum(4, 1, true);
+            PlayerModel.getInstance().AddTaskNum(TaskIdDefines.RecruiteSlaves, 1, true);
         }
     }
 

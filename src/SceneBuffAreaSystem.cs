@@ -142,9 +142,9 @@ public class SceneBuffAreaSystem : IExecuteSystem
         {
             // A negative HitPercent means healing: it targets the caster's own faction, with
             // attacker id 0, scaled by max HP. Example: max HP 200 and -0.1 give a hit of -20.
-            var hitFriendly = area.SkillConfig.HitPercent < 0 ? SkillFriendly.Caster : SkillFriendly.Enemy;
+            var friendly = area.SkillConfig.HitPercent < 0 ? SkillFriendly.Caster : SkillFriendly.Enemy;
             var hiterId = area.SkillConfig.HitPercent < 0 ? 0 : area.casterMasterId;
-            GetFactionTroopsAndHero(area.faction, hitFriendly, area.pos, area.radius);
+            GetFactionTroopsAndHero(area.faction, friendly, area.pos, area.radius);
             foreach (var chosenEntity in tmpCollection)
             {
                 if (area.SkillConfig.HitPercent < 0)
