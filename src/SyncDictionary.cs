@@ -38,8 +38,7 @@ public sealed class SyncDictionary<TKey, TValue>
         v = default(TValue);
         swLock.AcquireReaderLock(1000); // wait for writer up to one second 
                                         // use the value in data, the data shall be unchanged (read-only)
-        var d = dic;
-        if (d.ContainsKey(key)) v = d[key];
+        if (dic.ContainsKey(key)) v = dic[key];
         swLock.ReleaseReaderLock();
         return v;
     }
@@ -55,20 +54,18 @@ public sealed class SyncDictionary<TKey, TValue>
     public void UpdateOrCreate(TKey key, TValue value)
     {
         swLock.AcquireWriterLock(1000); // wait for other writer or reader up to one second 
-        var d = dic;
-        if (d.ContainsKey(key))
-            d[key] = value;
+        if (dic.ContainsKey(key))
+            dic[key] = value;
         else
-            d.Add(key, value);
+            dic.Add(key, value);
         swLock.ReleaseWriterLock();
     }
 
     public void Remove(TKey key)
     {
         swLock.AcquireWriterLock(1000); // wait for other writer or reader up to one second 
-        var d = dic;
-        if (d.ContainsKey(key))
-            d.Remove(key);
+        if (dic.ContainsKey(key))
+            dic.Remove(key);
         swLock.ReleaseWriterLock();
     }
 
